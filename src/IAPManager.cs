@@ -1,0 +1,394 @@
+using System;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.Purchasing.Security;
+using UnityEngine.Advertisements;
+using TapjoyUnity;
+public class IAPManager : IStoreListener
+{
+  private const string OFFERWALL_ID = "FreeGemma";
+  //Product Constants
+  public const string kPG1 = "com.sellebex.tapcreo.pg.1";
+  public const string kPG5 = "com.sellebex.tapcreo.pg.5";
+  public const string kPG10 = "com.sellebex.tapcreo.pg.10";
+  public const string kPG20 = "com.sellebex.tapcreo.pg.20";
+  public const string kPG50 = "com.sellebex.tapcreo.pg.50";
+  public const string kPG100 = "com.sellebex.tapcreo.pg.100";
+
+  public TJPlacement offerwall;
+  IStoreController m_StoreController;
+  IExtensionProvider m_StoreExtensionProvider;
+  //Store Error 
+  private const int NOT_INITIALIZED = 0;
+  private const int NOT_AVAILABLE = 1;
+  private static IAPManager instance;
+  private CrossPlatformValidator validator;
+  public IAPManager()
+  {
+    validator = new CrossPlatformValidator(GooglePlayTangle.Data(), AppleTangle.Data(), Application.bundleIdentifier);
+  }
+  public static IAPManager GetInstance()
+  {
+    if (instance == null)
+    {
+      instance = new IAPManager();
+    }
+    return instance;
+  }
+
+    /// <summary>
+    /// Does the initialization of both Tapjoy and the IAPManager.<para/>
+    /// The IAP Manager is later used for initializing purchases while the Tapjoy Manager is used for initializing the OfferWall.
+    /// </summary>
+  public void InitializeManager()
+  {
+    // The store is set up only once, but InitializeTapjoy runs on every call and adds its event
+    // handlers again, so a second call would run each handler twice.
+    if (m_StoreController == null)
+    {
+      InitializePurchasing();
+    }
+
+    InitializeTapjoy();
+  }
+
+  /// <summary>
+  /// Does initialization for the Tapjoy Manager. Also attaches the required event handlers used in running this plugin.
+  /// </summary>
+  void InitializeTapjoy()
+  {
+    offerwall = TJPlacement.CreatePlacement(OFFERWALL_ID);
+    TJPlacement.OnRequestSuccess += OnRequestSuccess;
+    TJPlacement.OnRequestFailure += OnRequestFailure;
+    TJPlacement.OnRewardRequest += OnRewardRequest;
+    TJPlacement.OnContentReady += OnContentReady;
+    TJPlacement.OnContentShow += OnContentShow;
+    TJPlacement.OnContentDismiss += OnContentDismiss;
+    // The balance handler grants currency, so handlers must be attached before GetCurrencyBalance
+    // is called.
+    Tapjoy.OnGetCurrencyBalanceResponse += OnGetCurrencyBalanceResponse;
+    Tapjoy.OnGetCurrencyBalanceResponseFailure += OnGetCurrencyBalanceResponseFailure;
+    Tapjoy.GetCurrencyBalance();
+  }
+
+  void InitializePurchasing()
+  {
+    // If we have already connected to Purchasing ...
+    if (IsInitialized())
+    {
+      // ... we are done here.
+      return;
+    }
+    //Generate builder with specified product IDs 
+    var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+
+    // Add a product to sell / restore by way of its identifier, associating the general identifier
+    // with its store-specific identifiers.
+    builder.AddProduct(kPG1, ProductType.Consumable);
+    builder.AddProduct(kPG5, ProductType.Consumable);
+    builder.AddProduct(kPG10, ProductType.Consumable);
+    builder.AddProduct(kPG20, ProductType.Consumable);
+    builder.AddProduct(kPG50, ProductType.Consumable);
+    builder.AddProduct(kPG100, ProductType.Consumable);
+    // Kick off the remainder of the set-up with an asynchrounous call, passing the configuration 
+    // and this class' instance. Expect a response either in OnInitialized or OnInitializeFailed.
+    UnityPurchasing.Initialize(this, builder);
+  }
+
+  bool IsInitialized()
+  {
+    // Only say we are initialized if both the Purchasing references are set.
+    return m_StoreController != null && m_StoreExtensionProvider != null;
+  }
+
+  public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
+  {
+    // Product metadata is added to the shop data before the controller is stored; if a key is
+    // already present, Add throws and the controller is never stored.
+    foreach (Product product in controller.products.all)
+    {
+      GameManager.GetInstance().GetShopProductData().Add(product.definition.id, product.metadata);
+    }
+    // Purchasing has succeeded initializing. Collect our Purchasing references.
+    m_StoreController = controller;
+    // Overall Purchasing system, configured with products for this application.
+    m_StoreExtensionProvider = extensions;
+  }
+
+  public void OnInitializeFailed(InitializationFailureReason error)
+  {
+    // Purchasing set-up has not succeeded. Check error for reason. Consider sharing this reason with the user.
+    Debug.LogError("OnInitializeFailed InitializationFailureReason:" + error);
+  }
+
+  // This will signal to the store that user is trying to buy a product, which will result in either 
+  // calling OnPurchaseSuccess or OnPurchaseFailed
+  public void BuyProductID(string productId)
+  {
+    //Ensure purchasing is initialized.
+    if (IsInitialized())
+    {
+      // WithID returns null for an unknown ID, and that case is reported as NOT_AVAILABLE.
+      Product product = m_StoreController.products.WithID(productId);
+
+      if (product != null && product.availableToPurchase)
+      {
+        m_StoreController.InitiatePurchase(product);
+      }
+      else
+      {
+        // ... report the product look-up failure situation
+        MessagePurchaseFailed(NOT_AVAILABLE);
+      }
+    }
+    else
+    {
+      // ... report the fact Purchasing has not succeeded initializing yet. Consider waiting longer or
+      // retrying initiailization.
+      MessagePurchaseFailed(NOT_INITIALIZED);
+    }
+  }
+
+  public void RestorePurchases()
+  {
+    // If Purchasing has not yet been set up ...
+    if (!IsInitialized())
+    {
+      // ... stop restoring.
+      return;
+    }
+    // If we are running on an Apple device ... 
+    if (Application.platform == RuntimePlatform.IPhonePlayer ||
+      Application.platform == RuntimePlatform.OSXPlayer)
+    {
+      // Begin the process of fetching latest receipt data from Apple's
+      // servers, and attempt to restore previous transactions. 
+      IAppleExtensions apple = m_StoreExtensionProvider.GetExtension<IAppleExtensions>();
+      // Restored consumables come back through ProcessPurchase; the result flag is not used here.
+      apple.RestoreTransactions((bool result) =>
+      {
+      });
+    }
+  }
+
+  public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs pPurchase)
+  {
+    // Receipts are validated only on iOS, macOS and Android; other platforms, such as the editor,
+    // skip straight to granting currency.
+    if (Application.platform == RuntimePlatform.IPhonePlayer ||
+    Application.platform == RuntimePlatform.OSXPlayer ||
+    Application.platform == RuntimePlatform.Android)
+    {
+      try
+      {
+        // On Google Play, result has a single product ID.
+        // On Apple stores, receipts contain multiple products.
+        IPurchaseReceipt[] result = validator.Validate(pPurchase.purchasedProduct.receipt);
+        // For informational purposes we list the receipt(s)
+        foreach (IPurchaseReceipt productReceipt in result)
+        {
+
+          GooglePlayReceipt google = productReceipt as GooglePlayReceipt;
+          if (null != google)
+          {
+            // Google and Apple receipts are tracked the same way; an Apple receipt holding several
+            // products logs one transaction for each.
+            AnalyticsManager.GetInstance().TrackPurchases(productReceipt.productID,
+              pPurchase.purchasedProduct.metadata.localizedPrice,
+              pPurchase.purchasedProduct.metadata.isoCurrencyCode,
+              pPurchase.purchasedProduct.receipt, null);
+          }
+
+          AppleInAppPurchaseReceipt apple = productReceipt as AppleInAppPurchaseReceipt;
+
+          if (null != apple)
+          {
+            AnalyticsManager.GetInstance().TrackPurchases(productReceipt.productID,
+              pPurchase.purchasedProduct.metadata.localizedPrice,
+              pPurchase.purchasedProduct.metadata.isoCurrencyCode,
+              pPurchase.purchasedProduct.receipt, null);
+          }
+        }
+      }
+      catch (IAPSecurityException)
+      {
+        Debug.LogError("Invalid receipt, not unlocking content");
+        // Returning Complete ends the transaction for an invalid receipt, so it is not delivered
+        // again and no currency is granted.
+        return PurchaseProcessingResult.Complete;
+      }
+    }
+    // Pack amounts: 100, 550, 1300, 2800, 7200 and 15000 PG. An unknown product ID returns
+    // Pending, so the store will deliver it again.
+    switch (pPurchase.purchasedProduct.definition.id)
+    {
+      case kPG1:
+        CurrencyManager.GetInstance().AddCurrency("PG", 100);
+        break;
+      case kPG5:
+        CurrencyManager.GetInstance().AddCurrency("PG", 550);
+        break;
+      case kPG10:
+        CurrencyManager.GetInstance().AddCurrency("PG", 1300);
+        break;
+      case kPG20:
+        CurrencyManager.GetInstance().AddCurrency("PG", 2800);
+        break;
+      case kPG50:
+        CurrencyManager.GetInstance().AddCurrency("PG", 7200);
+        break;
+      case kPG100:
+        CurrencyManager.GetInstance().AddCurrency("PG", 15000);
+        break;
+      default:
+        return PurchaseProcessingResult.Pending;
+    }
+    // Only granted purchases reach this line and are reported to Tapjoy.
+    Tapjoy.TrackPurchase(pPurchase.purchasedProduct.metadata.localizedTitle, pPurchase.purchasedProduct.metadata.isoCurrencyCode, Convert.ToDouble(pPurchase.purchasedProduct.metadata.localizedPrice), null);
+    return PurchaseProcessingResult.Complete;
+  }
+
+  public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
+  {
+
+    if (failureReason == PurchaseFailureReason.PurchasingUnavailable)
+    {
+      Debug.LogError("IAP may be disabled in device settings.");
+    }
+  }
+
+  public void OnRewardRequest(TJPlacement pPlacement, TJActionRequest pRequest, string pCurrency, int pAmount)
+  {
+  }
+
+  /// <summary>
+  /// Content is shown as soon as it is ready, so RequestContent in ShowOfferwall opens the wall by
+  /// itself.
+  /// </summary>
+  public void OnContentReady(TJPlacement pPlacement)
+  {
+    //If Show Content is bypassed, had to put this in. Should not bypass
+    pPlacement.ShowContent();
+  }
+
+  /// <summary>
+  /// Lower-case name, so this is not one of the handlers attached in InitializeTapjoy.
+  /// </summary>
+  public void onContentShow(TJPlacement arg0)
+  {
+    SoundManager.GetInstance().Pause();
+  }
+
+  public void onContentDismiss(TJPlacement arg0)
+  {
+    SoundManager.GetInstance().Unpause();
+    Tapjoy.GetCurrencyBalance();
+  }
+
+  /// <summary>
+  /// The whole Tapjoy balance is credited as PG and then spent, so if the spend fails, the next
+  /// balance request would credit the same amount again.
+  /// </summary>
+  public void OnGetCurrencyBalanceResponse(string currencyName, int balance)
+  {
+    if (balance <= 0)
+    {
+      return;
+    }
+    int amount = balance;
+    CurrencyManager.GetInstance().AddCurrency("PG", balance);
+    Tapjoy.SpendCurrency(balance);
+  }
+
+  public void OnGetCurrencyBalanceResponseFailure(string error)
+  {
+    Debug.LogError("C#: HandleGetCurrencyBalanceResponseFailure: " + error);
+  }
+
+  public void OnRequestSuccess(TJPlacement pPlacement)
+  {
+
+  }
+
+  public void OnRequestFailure(TJPlacement placement, string error)
+  {
+
+  }
+
+  /// <summary>
+  /// These are the handlers actually attached, and each one requests the balance again.
+  /// </summary>
+  public void OnContentShow(TJPlacement placement)
+  {
+    Tapjoy.GetCurrencyBalance();
+  }
+
+  public void OnContentDismiss(TJPlacement placement)
+  {
+    Tapjoy.GetCurrencyBalance();
+  }
+
+  /// <summary>
+  /// Shows an advertisement for unity
+  /// </summary>
+  public void ShowRewardedAd()
+  {
+    //Analytics
+    AnalyticsManager.GetInstance().TrackAdWatch();
+    // Tracked before checking readiness, so an ad that never shows is still counted as watched.
+    if (Advertisement.IsReady("rewardedVideo"))
+    {
+      var options = new ShowOptions { resultCallback = HandleShowResult };
+      Advertisement.Show("rewardedVideo", options);
+      RewardManager.GetInstance().AdPanel.SetActive(true);
+    }
+  }
+  void HandleShowResult(ShowResult result)
+  {
+    switch (result)
+    {
+      case ShowResult.Finished:
+        RewardManager.GetInstance().giveAdReward();
+        //PATCH for bug
+        RewardManager.GetInstance().AdPanel.SetActive(false);
+        break;
+      case ShowResult.Skipped:
+        // Clears any pending faint or item reward flags so a skipped or failed ad grants nothing.
+        RewardManager.GetInstance().faintReward = false;
+        RewardManager.GetInstance().itemReward = false;
+        RewardManager.GetInstance().AdPanel.SetActive(false);
+        break;
+      case ShowResult.Failed:
+        Debug.LogError("The ad failed to be shown.");
+        RewardManager.GetInstance().faintReward = false;
+        RewardManager.GetInstance().itemReward = false;
+        RewardManager.GetInstance().AdPanel.SetActive(false);
+        break;
+    }
+  }
+
+  internal void ShowOfferwall()
+  {
+    if (offerwall == null)
+    {
+      offerwall = TJPlacement.CreatePlacement(OFFERWALL_ID);
+    }
+    offerwall.RequestContent();
+    Tapjoy.GetCurrencyBalance();
+  }
+
+  /// <summary>
+  /// Both error codes are currently ignored, so failures give the user no feedback.
+  /// </summary>
+  private void MessagePurchaseFailed(int pErrorCode)
+  {
+    switch (pErrorCode)
+    {
+      case NOT_INITIALIZED:
+        break;
+      case NOT_AVAILABLE:
+        break;
+      default: break;
+    }
+  }
+}
