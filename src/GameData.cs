@@ -85,6 +85,7 @@ public class GameData {
 		this.items = new List<GeneralItem> ();
 		//Fill in starting load out
 		this.partyCreo = new Creo[5];
+		this.partyCreo[0] = new Creo(ECreo_ID_Helper.GetValues()[0], 1, EAltColor.NONE, true);
 		//Fill in stats
 		playerData = new PlayerData ();
 		// playerData must exist before its skills are reset.

@@ -850,7 +850,7 @@ public class GameEqUtil
         int value = GameManager.GetInstance().playerData.GetSkillLevel(EPlayer_Skills.TRAVELER);
         SkillData data = GameManager.GetInstance().playerData.GetSkillData(EPlayer_Skills.TRAVELER);
         if (value > 0)
-            return -(int)(value * data.amount);
+            return (int)(value * data.amount);
         return 0;
     }
     internal static float SkillMasterEvoker()

@@ -1,0 +1,4 @@
+public enum EEvolution_Type {
+	LEVEL,
+	ELEMENT
+}

@@ -1,0 +1,8 @@
+public enum EItem_Type {
+	GENERAL,
+	EQUIPABLE,
+	CONSUMABLE,
+	KEY,
+	HEALTH,
+	LINK
+}

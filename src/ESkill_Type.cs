@@ -1,0 +1,5 @@
+public enum ESkill_Type {
+	NORMAL,
+	ELITE,
+	HEALING
+}

@@ -1,0 +1,93 @@
+using UnityEngine;
+
+/// <summary>
+/// The five party slots and their scene objects; slot 0 is the lead creo.
+/// </summary>
+public class PartyManager : MonoBehaviour {
+	private static PartyManager instance = null;
+
+	public GameObject[] creoPartyObjects;
+
+	public Creo[] partyCreo { get; set; } = new Creo[5];
+
+	public static PartyManager GetInstance() {
+		return instance;
+	}
+
+	public void Awake() {
+		instance = this;
+	}
+
+	/// <summary>
+	/// Boons and conditions of the party tick while the battle runs.
+	/// </summary>
+	void Update() {
+		if (GameManager.GetInstance().gameplayPaused) {
+			return;
+		}
+		foreach (Creo creo in partyCreo) {
+			if (creo != null) {
+				creo.Update();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Shows each party creo on its object and refreshes its item bonus, the move slots and the
+	/// thumbnails.
+	/// </summary>
+	internal void InitPartyObjects() {
+		for (int i = 0; i < partyCreo.Length; i++) {
+			if (partyCreo[i] != null) {
+				partyCreo[i].UpdateItemBonus();
+				creoPartyObjects[i].GetComponent<CreoManager>().InitCreo(partyCreo[i], i);
+			}
+		}
+		if (partyCreo[0] != null) {
+			MoveManager.GetInstance().UpdateMoveSlots(partyCreo[0]);
+		}
+		StorageGlobalManager.GetInstance().UpdateCreoThumbnails();
+	}
+
+	/// <summary>
+	/// The first empty slot, or -1 when the party is full.
+	/// </summary>
+	public int GetFreePosition() {
+		for (int i = 0; i < partyCreo.Length; i++) {
+			if (partyCreo[i] == null) {
+				return i;
+			}
+		}
+		return -1;
+	}
+
+	/// <summary>
+	/// The party's item bonuses for one effect added together on the base of 1; e.g. two creos
+	/// holding 1.25 and 1.10 give 1.35. Nobody holding the effect gives 1.
+	/// </summary>
+	public float GetPartyItemEffects(EItem_Effects pEffect) {
+		float total = 1f;
+		foreach (Creo creo in partyCreo) {
+			if (creo != null) {
+				total += creo.GetItemEffect(pEffect) - 1f;
+			}
+		}
+		return total;
+	}
+
+	/// <summary>
+	/// Hearts follow health: a fainted creo has none, and no creo keeps more than its heart count.
+	/// </summary>
+	public void updatePartyHearts() {
+		foreach (Creo creo in partyCreo) {
+			if (creo == null) {
+				continue;
+			}
+			if (creo.HasFainted()) {
+				creo.DamageCreo(creo.currentHearts);
+			} else {
+				creo.restoreHearts(0);
+			}
+		}
+	}
+}

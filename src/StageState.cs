@@ -1,0 +1,6 @@
+public enum StageState {
+	FIRST,
+	CENTER,
+	LAST,
+	DESTROY
+}

@@ -1,0 +1,71 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// The lookups and formulas that run without the engine.
+/// </summary>
+public class RulesTests {
+	[Fact]
+	public void FormatNumberShowsSmallAmountsRoundedAndLargeOnesWithASuffix() {
+		Assert.Equal("999.46", FormatNumberUtil.Format(999.456f));
+		Assert.Equal("45.6 K", FormatNumberUtil.Format(45600f));
+		Assert.Equal("456 K", FormatNumberUtil.Format(456000f));
+		Assert.Equal("4.56 M", FormatNumberUtil.Format(4560000f));
+	}
+
+	[Fact]
+	public void SerializedCreoReadsBackAndNullStaysNull() {
+		ExportCreo creo = CreoSerializer.toCreo("k_ABCDEFGHIJKL;i_2;n_Rocky;l_7;r_3;c_ALT;ly_0;p_0;");
+		Assert.Equal(ECreo_ID_Helper.GetValues()[2], creo.id);
+		Assert.Equal("ABCDEFGHIJKL", creo.key);
+		Assert.Equal("Rocky", creo.getName());
+		Assert.Equal(7, creo.level);
+		Assert.Equal(3, creo.rank);
+		Assert.Equal(EAltColor.ALT, creo.color);
+		Assert.Null(CreoSerializer.toCreo(null));
+	}
+
+	[Fact]
+	public void ItemTypesFollowTheirGroups() {
+		Assert.Equal(EItem_Type.EQUIPABLE, new GeneralItem(EItem_ID.THE_HEART_OF_THE_MOUNTAIN).GetItemType());
+		Assert.Equal(EItem_Type.KEY, EItem_ID_Helper.GetItemType(EItem_ID.ANCIENT_CUBE));
+		Assert.Equal(EItem_Type.GENERAL, EItem_ID_Helper.GetItemType(EItem_ID.FIRE_GEMMA));
+		Assert.Equal(1, EItem_ID_Helper.GetTypeCount(EItem_Type.KEY));
+		Assert.Equal(12, EItem_ID_Helper.GetTypeCount(EItem_Type.LINK));
+	}
+
+	[Fact]
+	public void LocationsMapToTheirTerrainMusicAndIcon() {
+		Assert.Equal(20, ELocation_Helper.GetNormalStageCount());
+		Assert.Equal(7, ELocation_Helper.GetChallengeStageCount());
+		Assert.Equal(6, ELocation_Helper.GetDungeonStageCount());
+		Assert.Equal(ELocation_Type.SH_TILE, ELocation_Helper.GetLocationType(ELocation.SHADOWHIVE_1));
+		Assert.Equal(ELocation_Type.TILE, ELocation_Helper.GetLocationType((ELocation)ELocation_Helper.GetFirstDungeonStageIndex()));
+		Assert.Equal("mantale", ELocation_Type_Helper.GetMusicTag(ELocation_Type.VOLCANO));
+		Assert.Equal("Forrest", ELocation_Type_Helper.GetStageIcon(ELocation_Type.FOREST));
+	}
+
+	[Fact]
+	public void NpcStatBoostGoesByTier() {
+		Assert.Equal(1f, ENPC_Type_Helper.StatBoost(ENPC_Type.NONE));
+		Assert.Equal(1.5f, ENPC_Type_Helper.StatBoost(ENPC_Type.FARMER));
+		Assert.Equal(2f, ENPC_Type_Helper.StatBoost(ENPC_Type.DEAN));
+		Assert.Equal(5f, ENPC_Type_Helper.StatBoost(ENPC_Type.REINA));
+		Assert.Equal(7f, ENPC_Type_Helper.StatBoost(ENPC_Type.SHADOWHIVE_DRONE));
+		Assert.Equal(10f, ENPC_Type_Helper.StatBoost(ENPC_Type.TIAS));
+	}
+
+	[Fact]
+	public void RarityEnablesOneMoreMoveEachStep() {
+		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, new[] { ERarity.COMMON, ERarity.UNCOMMON, ERarity.RARE, ERarity.ASCENDENT, ERarity.PRIME }.Select(ERarityHelper.GetEnabledMoves));
+	}
+
+	[Fact]
+	public void LootAtStageZeroComesOnlyFromTheFixedWeights() {
+		EItem_ID[] fixedItems = { EItem_ID.LINK, EItem_ID.PHOENIX_DROP, EItem_ID.ATACAR_DROP, EItem_ID.NIMAH_DROP, EItem_ID.SHEFFA_DROP,
+			EItem_ID.MINOR_FOCUS_POTION, EItem_ID.TAP_MODULE, EItem_ID.TATTERED_TOME, EItem_ID.CANNON };
+		for (int i = 0; i < 500; i++) {
+			Assert.Contains(GameEqUtil.LootDropItem(0), fixedItems);
+		}
+	}
+}
