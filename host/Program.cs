@@ -93,7 +93,7 @@ public static class Program {
 	}
 
 	private static string Invoke(object pTarget, Type pType, string pMember, string[] pArgs) {
-		if (pTarget is GameObject) {
+		if (pTarget is GameObject && typeof(GameObject).GetMember(pMember).Length == 0) {
 			foreach (Component c in ((GameObject)pTarget).GetComponents<Component>()) {
 				if (c.GetType().GetMember(pMember, Flags(c.GetType(), false)).Length > 0) return Invoke(c, c.GetType(), pMember, pArgs);
 			}
