@@ -203,6 +203,8 @@ public class Creo {
 		// evolutions happen at the same level.
 		this.evolveLevel.Add(this.level, this.id);
 		this.id = pEvo;
+		// Stats and moves follow the new form.
+		this.UpdateCreoInfo();
 	}
 
 	// FRAMES
@@ -520,7 +522,7 @@ public class Creo {
 
 	public void UpdateHP(float pHpChange) {
 		// Positive values heal and negative values damage, using the magnitude.
-		this.UpdateHP (pHpChange > 0 ? pHpChange : -1 * pHpChange, (pHpChange > 0));
+		this.UpdateHP (pHpChange > 0 ? pHpChange : -1 * pHpChange, (pHpChange < 0));
 	}
 
 	public void restoreHP() {

@@ -1,0 +1,49 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StartTests {
+	[Fact]
+	public void GameStartsWithDataPartyBossesAndServices() {
+		GameTestHelper.Start();
+		Assert.Equal(6, GameManager.GetInstance().creoData.Count);
+		Assert.Equal(ECreo_ID_Helper.GetValues()[0], GameTestHelper.Lead.id);
+		Assert.Equal(1, GameTestHelper.Lead.level);
+		Assert.Equal(StageManager.GetInstance().GetSubStageCount(), BossManager.GetInstance().GetBossCreoList().Length);
+		Assert.Equal(0, StageManager.GetInstance().currentStage);
+		Assert.Equal("1/" + StageManager.GetInstance().GetSubStageCount(), GameTestHelper.Text("MonsterCount"));
+		Assert.Equal(6, GameManager.GetInstance().GetShopProductData().Count);
+		Assert.True(Facebook.Unity.FB.IsInitialized);
+		Assert.Equal(1, RateAppManager.GetInstance().loginCount);
+		float played = GameManager.GetInstance().playTime;
+		Program.Wait(2f);
+		Assert.Equal(played + 2f, GameManager.GetInstance().playTime, 1);
+	}
+
+	[Fact]
+	public void SkillsParseFromTheShippedData() {
+		var skills = new SkillXmlParser().Parse().GetSkills();
+		Assert.Equal(EPlayer_Skills_Helper.GetValues().Length, skills.Count);
+		Assert.Equal(new[] { EPlayer_Skills.BULLSEYE }, skills[EPlayer_Skills.FORTUNE].prereqs);
+		Assert.Equal(2, skills[EPlayer_Skills.MASTER_EVOKER].prereqs.Count);
+		Assert.Empty(skills[EPlayer_Skills.EVOKER].prereqs);
+		Assert.Equal(0.05f, skills[EPlayer_Skills.BARGAINER].amount);
+	}
+
+	[Fact]
+	public void CreoStatsMovesAndItemsComeFromTheirFiles() {
+		GameTestHelper.Start();
+		// Rank 5, COMMON: 1 * 0.75 + 2 * 5^1.5 + 5 = 28 points; health is 30 of 100.
+		Creo creo = new Creo(ECreo_ID.EMBERKIT, 1, EAltColor.NONE, true);
+		Assert.Equal(30 / 100f * 28, creo.GetStat(EStatType.HEALTH), 3);
+		MoveData kindle = GameManager.GetInstance().moveData[EMove_ID.KINDLE];
+		Assert.Equal(EElements.FIRE, kindle.element);
+		Assert.Equal(50, kindle.baseDamage);
+		Assert.Equal(new[] { EConditions.BURNED }, kindle.conditions);
+		Assert.Equal(0.3f, kindle.conditionsChance[0]);
+		ItemData bat = GameManager.GetInstance().itemData[EItem_ID.BAT];
+		Assert.Equal(EItem_Type.EQUIPABLE, bat.itemType);
+		Assert.Equal(new[] { "CRIT_CHANCE", "TAP_DAMAGE" }, bat.effect);
+		Assert.Equal(100f, GameManager.GetInstance().shopItemData[EStore_Items.CREO_SUMMON].cost);
+	}
+}
