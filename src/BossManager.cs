@@ -134,6 +134,7 @@ public class BossManager : MonoBehaviour {
 	public void EnableBossTimer(float pSeconds, Action pOnFail) {
 		bossTimer = pSeconds;
 		onBossTimerFail = pOnFail;
+		timerText.text = Math.Ceiling(pSeconds) + "";
 	}
 
 	public void StopBossTimer() {

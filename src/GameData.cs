@@ -130,6 +130,8 @@ public class GameData {
 
 	private void DefaultReset() {
 		this.bossIndex = 0;
+		// The bosses of the reset stage are made again when the save is next read.
+		this.bossList = null;
 		this.currencyEXP = 0;
 		this.currentStage = 0;
 		// Sub-stages start at 1 while stages start at 0.
