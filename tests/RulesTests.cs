@@ -68,4 +68,14 @@ public class RulesTests {
 			Assert.Contains(GameEqUtil.LootDropItem(0), fixedItems);
 		}
 	}
+
+	[Fact]
+	public void TextsAndIconsAreNamedAfterTheirIds() {
+		Assert.Equal("Skill_Descriptions/Skill_Master Evoker", new Skill(EPlayer_Skills.MASTER_EVOKER).GetI2Key());
+		Assert.Equal("Icons/ABILITY_BULLSEYE", new Skill(EPlayer_Skills.BULLSEYE).GetIcon().name);
+		Assert.Equal("Icons/BITE", new Move(EMove_ID.BITE).GetIcon().name);
+		Assert.Equal("Icons/CREO_SUMMON_ALT", EStore_Items_Helper.GetSprite(EStore_Items.ALT_CREO_SUMMON).name);
+		Assert.Equal("Icons/BADGE_PRIME", ERarityHelper.GetIcon(ERarity.PRIME).name);
+		Assert.Equal("Emberkit", new ExportCreo { id = ECreo_ID.EMBERKIT, customName = "" }.getName());
+	}
 }

@@ -121,4 +121,15 @@ public class StageTests {
 		Assert.Equal("1/10", GameTestHelper.Text("MonsterCount"));
 		Assert.Equal(1, GameTestHelper.Boss.level);
 	}
+
+	[Fact]
+	public void SocialSignsInAndRecordsAchievements() {
+		GameTestHelper.Start();
+		Assert.True(SocialManager.GetInstance().CheckGoogleConnection());
+		Assert.True(SocialManager.GetInstance().ConnectToGooglePlayServices());
+		SocialManager.GetInstance().UnlockAchievement("ACHIEVEMENT_TEST");
+		Assert.Equal(100.0, Social.achievements["ACHIEVEMENT_TEST"]);
+		Stage.SetDungeonStageActive(true, new[] { new Creo(ECreo_ID.EMBERKIT, 1, EAltColor.NONE, false) });
+		Assert.True(Social.achievements.ContainsKey("ACHIEVEMENT_NEW_AREA_ID"));
+	}
 }
