@@ -28,15 +28,24 @@ namespace UnityEngine {
 		public static void DontDestroyOnLoad(Object pObject) {
 		}
 
+		/// <summary>
+		/// Copies a GameObject with its components' field values and its children; references to
+		/// objects inside the copied hierarchy point at their copies.
+		/// </summary>
 		public static T Instantiate<T>(T pOriginal) where T : Object {
-			if (pOriginal is GameObject) {
-				return (T)(Object)((GameObject)(Object)pOriginal).Clone(null);
+			Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
+			GameObject copy = ((GameObject)(Object)pOriginal).Clone(null, copies);
+			foreach (Component c in copies.Values.OfType<Component>()) {
+				for (Type t = c.GetType(); t != typeof(Component) && t != null; t = t.BaseType) {
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+						object value = f.GetValue(c);
+						Object mapped;
+						if (value is Object && copies.TryGetValue((Object)value, out mapped)) f.SetValue(c, mapped);
+					}
+				}
 			}
-			if (pOriginal is Component) {
-				Component c = (Component)(Object)pOriginal;
-				return (T)(Object)c.gameObject.Clone(null).components[c.gameObject.components.IndexOf(c)];
-			}
-			return (T)((Object)pOriginal).MemberwiseClone();
+			copy.SetActive(((GameObject)(Object)pOriginal).activeSelf);
+			return (T)(Object)copy;
 		}
 
 		public static bool operator ==(Object a, Object b) {
@@ -136,10 +145,11 @@ namespace UnityEngine {
 		/// <summary>
 		/// Copies this object, the field values of its components and its children.
 		/// </summary>
-		internal GameObject Clone(Transform pParent) {
+		internal GameObject Clone(Transform pParent, Dictionary<Object, Object> pCopies) {
 			GameObject copy = new GameObject(name);
-			copy.activeSelf = false;
+			copy.activeSelf = pParent == null ? false : activeSelf;
 			copy.components.Clear();
+			pCopies[this] = copy;
 			foreach (Component c in components) {
 				Component cc = (Component)Activator.CreateInstance(c.GetType());
 				for (Type t = c.GetType(); t != typeof(Component) && t != null; t = t.BaseType) {
@@ -155,14 +165,14 @@ namespace UnityEngine {
 					((MonoBehaviour)cc).started = false;
 				}
 				copy.components.Add(cc);
+				pCopies[c] = cc;
 			}
 			copy.transform = copy.GetComponent<Transform>();
-			copy.transform.children.Clear();
+			copy.transform.ResetHierarchy();
 			copy.transform.SetParent(pParent, false);
 			foreach (Transform child in transform.children.ToList()) {
-				child.gameObject.Clone(copy.transform);
+				child.gameObject.Clone(copy.transform, pCopies);
 			}
-			copy.SetActive(activeSelf);
 			return copy;
 		}
 	}
@@ -178,6 +188,12 @@ namespace UnityEngine {
 		}
 
 		public int childCount { get { return children.Count; } }
+
+		/// <summary>A copied transform starts with no parent and no children of its own.</summary>
+		internal void ResetHierarchy() {
+			mParent = null;
+			children = new List<Transform>();
+		}
 
 		public Transform GetChild(int pIndex) { return children[pIndex]; }
 

@@ -35,6 +35,10 @@ public class StageTests {
 		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, SaveManager.PATH)));
 		Assert.Equal(1, Social.scores["LEADERBOARD_LONGEST_STEPS_ID"]);
 		Assert.Equal(GameEqUtil.CalcBossLevel(1, 0), BossManager.GetInstance().GetBossCreoList()[0].level);
+		// Each stage marker keeps its own number; the newest is first.
+		Transform markers = EngineLoop.Find("StageIndicatorSpawn").transform;
+		Assert.Equal(new[] { "0", "1", "2" }, Enumerable.Range(0, markers.childCount).Select(i => markers.GetChild(i).GetComponent<StageIndicatorObject>().StageNumber.text));
+		Assert.Equal(StageState.FIRST, markers.GetChild(2).GetComponent<StageIndicatorObject>().stageState);
 
 		// Every fifth stage moves to a new location.
 		Stage.StageCompleted(4);
