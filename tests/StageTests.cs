@@ -133,6 +133,7 @@ public class StageTests {
 		Assert.True(SocialManager.GetInstance().ConnectToGooglePlayServices());
 		SocialManager.GetInstance().UnlockAchievement("ACHIEVEMENT_TEST");
 		Assert.Equal(100.0, Social.achievements["ACHIEVEMENT_TEST"]);
+		Social.achievements.Remove("ACHIEVEMENT_NEW_AREA_ID");
 		Stage.SetDungeonStageActive(true, new[] { new Creo(ECreo_ID.EMBERKIT, 1, EAltColor.NONE, false) });
 		Assert.True(Social.achievements.ContainsKey("ACHIEVEMENT_NEW_AREA_ID"));
 	}
