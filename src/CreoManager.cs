@@ -5,14 +5,13 @@ using UnityEngine;
 /// </summary>
 public class CreoManager : MonoBehaviour {
 	private Creo creo;
-	private int position = -1;
 	private bool initialised;
 
 	/// <summary>
-	/// Sets the object up for the creo; pPosition is its party slot, or -1 outside the party.
+	/// Sets the object up for the creo; pPosition is its party slot, or -1 outside the party (the
+	/// object shows the creo the same way in both).
 	/// </summary>
 	public void InitCreo(Creo pCreo, int pPosition = -1) {
-		position = pPosition;
 		initialised = true;
 		UpdateCreo(pCreo, pCreo.front);
 	}
@@ -38,10 +37,6 @@ public class CreoManager : MonoBehaviour {
 
 	public Creo GetCreo() {
 		return creo;
-	}
-
-	public int GetPosition() {
-		return position;
 	}
 
 	/// <summary>

@@ -202,7 +202,7 @@ namespace PlayFab {
 
 		public static void ExecuteCloudScript(ExecuteCloudScriptRequest pRequest, Action<ExecuteCloudScriptResult> pOnSuccess, Action<PlayFabError> pOnError) {
 			PlayFabError error = NotLoggedIn();
-			ExecuteCloudScriptResult result = new ExecuteCloudScriptResult { FunctionName = pRequest.FunctionName, Logs = new List<LogStatement>() };
+			ExecuteCloudScriptResult result = new ExecuteCloudScriptResult { Logs = new List<LogStatement>() };
 			if (error == null) {
 				switch (pRequest.FunctionName) {
 					case "CheckIn":
@@ -234,7 +234,7 @@ namespace PlayFab {
 		}
 
 		private static void Grant(CatalogItem pItem, List<ItemInstance> pGranted) {
-			ItemInstance instance = new ItemInstance { ItemId = pItem.ItemId, ItemInstanceId = Guid.NewGuid().ToString("N"), DisplayName = pItem.DisplayName };
+			ItemInstance instance = new ItemInstance { ItemId = pItem.ItemId };
 			session.inventory.Add(instance);
 			pGranted.Add(instance);
 			if (pItem.Bundle != null && pItem.Bundle.BundledVirtualCurrencies != null) {
@@ -306,10 +306,9 @@ namespace PlayFab.ClientModels {
 	public class UpdateUserDataRequest { public Dictionary<string, string> Data { get; set; } }
 	public class UpdateUserDataResult { }
 	public class ExecuteCloudScriptRequest { public string FunctionName { get; set; } public object FunctionParameter { get; set; } }
-	public class ScriptExecutionError { public string Error { get; set; } public string Message { get; set; } }
+	public class ScriptExecutionError { }
 	public class LogStatement { public string Message { get; set; } }
 	public class ExecuteCloudScriptResult {
-		public string FunctionName { get; set; }
 		public object FunctionResult { get; set; }
 		public ScriptExecutionError Error { get; set; }
 		public List<LogStatement> Logs { get; set; }
@@ -322,5 +321,5 @@ namespace PlayFab.ClientModels {
 	public class GetContentDownloadUrlResult { public string URL { get; set; } }
 	public class GetUserInventoryRequest { }
 	public class GetUserInventoryResult { public List<ItemInstance> Inventory { get; set; } public Dictionary<string, int> VirtualCurrency { get; set; } }
-	public class ItemInstance { public string ItemId { get; set; } public string ItemInstanceId { get; set; } public string DisplayName { get; set; } }
+	public class ItemInstance { public string ItemId { get; set; } }
 }

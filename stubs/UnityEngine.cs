@@ -221,13 +221,10 @@ namespace UnityEngine {
 		private static readonly List<Action> nextFrame = new List<Action>();
 		private const BindingFlags FLAGS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-		public static int frameCount { get; private set; }
-
 		public static void Reset() {
 			objects.Clear();
 			coroutines.Clear();
 			nextFrame.Clear();
-			Time.time = 0f;
 			Time.deltaTime = 0f;
 		}
 
@@ -262,9 +259,7 @@ namespace UnityEngine {
 		}
 
 		public static void Step(float pDeltaTime) {
-			frameCount++;
 			Time.deltaTime = pDeltaTime;
-			Time.time += pDeltaTime;
 			List<Action> queued = nextFrame.ToList();
 			nextFrame.Clear();
 			foreach (Action a in queued) a();
@@ -435,7 +430,6 @@ namespace UnityEngine {
 
 	public static class Time {
 		public static float deltaTime { get; internal set; }
-		public static float time { get; internal set; }
 	}
 
 	public static class Debug {
@@ -495,8 +489,6 @@ namespace UnityEngine {
 	public static class Random {
 		private static System.Random random = new System.Random();
 
-		public static void InitState(int pSeed) { random = new System.Random(pSeed); }
-
 		public static float Range(float pMin, float pMax) { return pMin + (float)random.NextDouble() * (pMax - pMin); }
 
 		/// <summary>The maximum is exclusive.</summary>
@@ -508,13 +500,11 @@ namespace UnityEngine {
 	/// http://127.0.0.1:8000) takes the place of the scheme and host of the URL; without it the
 	/// request fails.
 	/// </summary>
-	public class WWW : IDisposable {
+	public class WWW {
 		private static readonly HttpClient client = new HttpClient();
 		public string url { get; private set; }
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; }
-		public string text { get { return bytes == null ? null : Encoding.UTF8.GetString(bytes); } }
-		public bool isDone { get { return true; } }
 
 		public WWW(string pUrl) {
 			string server = Environment.GetEnvironmentVariable("GAME_DATA_SERVER");
@@ -532,8 +522,6 @@ namespace UnityEngine {
 				error = e.Message;
 			}
 		}
-
-		public void Dispose() { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -598,7 +586,6 @@ namespace UnityEngine.UI {
 	public class Image : MonoBehaviour {
 		public Sprite sprite { get; set; }
 		public float fillAmount { get; set; } = 1f;
-		public Color color { get; set; } = Color.white;
 	}
 
 	public class Button : MonoBehaviour {
