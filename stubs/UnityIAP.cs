@@ -1,6 +1,7 @@
 // Stand-in for Unity IAP (billing, plain): initializes with the configured products; every purchase
 // answers unpaid (OnPurchaseFailed). Only a test's own call (internal PayForTest) may make it pay.
-// Receipt validation always refuses, and the generated tangles hold no key.
+// Receipt validation always refuses, and the generated tangles hold no key. No store console is asked, so
+// product prices stay unknown.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,7 +86,7 @@ namespace UnityEngine.Purchasing {
 			store.products = new ProductCollection {
 				all = pBuilder.products.Select(d => new Product {
 					definition = d,
-					metadata = new ProductMetadata { localizedTitle = d.id, localizedPrice = 0.99m, isoCurrencyCode = "USD" }
+					metadata = new ProductMetadata { localizedTitle = d.id }
 				}).ToArray()
 			};
 			pListener.OnInitialized(store, new Extensions());
@@ -95,7 +96,7 @@ namespace UnityEngine.Purchasing {
 		internal static PurchaseProcessingResult PayForTest(string pProductId) {
 			Product product = store.products.WithID(pProductId) ?? new Product {
 				definition = new ProductDefinition { id = pProductId },
-				metadata = new ProductMetadata { localizedTitle = pProductId, isoCurrencyCode = "USD" }
+				metadata = new ProductMetadata { localizedTitle = pProductId }
 			};
 			product.receipt = "{\"Store\":\"test\",\"TransactionID\":\"" + Guid.NewGuid() + "\"}";
 			return listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });

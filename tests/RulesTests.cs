@@ -78,4 +78,23 @@ public class RulesTests {
 		Assert.Equal("Icons/BADGE_PRIME", ERarityHelper.GetIcon(ERarity.PRIME).name);
 		Assert.Equal("Emberkit", new ExportCreo { id = ECreo_ID.EMBERKIT, customName = "" }.getName());
 	}
+
+	[Fact]
+	public void EveryItemHasItsDataAndEveryDescriptionItsText() {
+		GameTestHelper.Start();
+		foreach (EItem_ID id in EItem_ID_Helper.GetValues()) {
+			GeneralItem item = new GeneralItem(id);
+			Assert.Equal(EItem_ID_Helper.GetItemType(id), item.GetData().itemType);
+			Assert.NotEmpty(item.description);
+			Assert.NotEmpty(EItem_ID_Helper.GetDescription(id));
+		}
+		Assert.All(GameManager.GetInstance().itemData.Values.Where(d => d.itemType == EItem_Type.LINK), d => int.Parse(d.effect[0]));
+		Assert.All(GameManager.GetInstance().itemData.Values.Where(d => d.itemType == EItem_Type.EQUIPABLE), d => EItem_Effects_Helper.ValueOf(d.effect[0]));
+		Assert.All(System.Enum.GetValues<EStore_Items>(), id => Assert.NotEmpty(new ShopItem(id).description));
+		Assert.All(GameManager.GetInstance().moveData.Keys, id => Assert.NotEmpty(new Move(id).GetDescription()));
+		Assert.All(GameManager.GetInstance().skillData.Keys, id => Assert.NotEmpty(new Skill(id).GetDescription()));
+		Assert.All(System.Enum.GetValues<EBoons>(), id => Assert.NotEmpty(new Boon(id).GetDescription()));
+		Assert.All(System.Enum.GetValues<EConditions>(), id => Assert.NotEmpty(new Condition(id).GetDescription()));
+		Assert.NotEmpty(new Effect(EEffects.NONE).GetDescription());
+	}
 }

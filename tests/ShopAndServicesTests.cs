@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.Purchasing;
@@ -83,16 +85,26 @@ public class ShopAndServicesTests {
 	[Fact]
 	public void DataDownloadsFromTheLocalServer() {
 		string folder = Path.Combine(Path.GetTempPath(), "creo-tests", Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Path.Combine(folder, "tapcreo", "data"));
-		File.WriteAllText(Path.Combine(folder, "tapcreo", "data", "CreoData.xml"), "<creodata/>");
 		TcpListener free = new TcpListener(System.Net.IPAddress.Loopback, 0);
 		free.Start();
 		int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
 		free.Stop();
-		Process server = Process.Start(new ProcessStartInfo("python3", "-m http.server " + port + " --bind 127.0.0.1 --directory " + folder) { RedirectStandardError = true, RedirectStandardOutput = true });
+		// The data server answers a path that ends with the file's name, whatever folder the code names.
+		HttpListener server = new HttpListener();
+		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		server.Start();
+		Task serving = Task.Run(() => {
+			while (server.IsListening) {
+				HttpListenerContext request;
+				try { request = server.GetContext(); } catch (HttpListenerException) { return; }
+				byte[] body = Encoding.UTF8.GetBytes("<creodata/>");
+				request.Response.StatusCode = request.Request.Url.AbsolutePath.EndsWith("/" + XmlManager.CREO) ? 200 : 404;
+				request.Response.OutputStream.Write(body, 0, body.Length);
+				request.Response.Close();
+			}
+		});
 		try {
 			Environment.SetEnvironmentVariable("GAME_DATA_SERVER", "http://127.0.0.1:" + port);
-			for (int i = 0; i < 100 && !Listening(port); i++) System.Threading.Thread.Sleep(100);
 			XmlManager xml = new XmlManager();
 			EngineLoop.StartCoroutine(xml.PingServer(XmlManager.CREO));
 			EngineLoop.Step(0f);
@@ -105,22 +117,14 @@ public class ShopAndServicesTests {
 			Assert.False(missing.isLoaded);
 
 			string cwd = Directory.GetCurrentDirectory();
+			Directory.CreateDirectory(Path.Combine(folder, "Resources", "XML"));
 			Directory.SetCurrentDirectory(folder);
-			Directory.CreateDirectory("Resources/XML");
 			xml.WriteXmlToFile();
 			Directory.SetCurrentDirectory(cwd);
 			Assert.Equal("<creodata/>", File.ReadAllText(Path.Combine(folder, "Resources", "XML", XmlManager.CREO)));
 		} finally {
 			Environment.SetEnvironmentVariable("GAME_DATA_SERVER", null);
-			server.Kill();
-		}
-	}
-
-	private static bool Listening(int pPort) {
-		try {
-			using (TcpClient client = new TcpClient("127.0.0.1", pPort)) return true;
-		} catch (SocketException) {
-			return false;
+			server.Stop();
 		}
 	}
 
