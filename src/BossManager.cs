@@ -105,7 +105,8 @@ public class BossManager : MonoBehaviour {
 
 	/// <summary>
 	/// Moves to the next boss: in a dungeon the next of its list, in idle mode the stage's normal
-	/// bosses again and again (each back at full health), else the next sub stage's boss.
+	/// bosses again and again (each back at full health), else the next sub stage's boss. A boss that
+	/// has fainted comes back at full health.
 	/// </summary>
 	public Creo NextBoss() {
 		if (dungeonList != null) {
@@ -115,6 +116,9 @@ public class BossManager : MonoBehaviour {
 			bossList[idleIndex].Reset();
 		} else if (bossIndex < bossList.Length - 1) {
 			bossIndex++;
+		}
+		if (GetCurrentBoss().HasFainted()) {
+			GetCurrentBoss().Reset();
 		}
 		return GetCurrentBoss();
 	}

@@ -48,6 +48,8 @@ public class GameManager : MonoBehaviour {
 			newGame = isNew || failed;
 			if (newGame) {
 				SaveManager.GetInstance().ResetData(false);
+				// Away time counts from the start of a new game.
+				SaveManager.GetInstance().GetData().timeLeft = DateTime.UtcNow;
 			}
 		});
 		// The skills are read by the stage manager's Awake, before the save reaches every manager.

@@ -146,7 +146,8 @@ public class SaveManager {
         saveData.currencyEXP = CurrencyManager.GetInstance().GetCurrency("EX");
         saveData.currencySkillPts = CurrencyManager.GetInstance().GetCurrency("SC");
         saveData.currentStage = StageManager.GetInstance().currentStage;
-        saveData.currentSubStage = StageManager.GetInstance().currentSubStage;
+        // A stage switch saves while the sub stage is the temporary 0; the game goes on at 1.
+        saveData.currentSubStage = Math.Max(1, StageManager.GetInstance().currentSubStage);
         saveData.items = InventoryManager.GetInstance().inventory;
         saveData.playerData = GameManager.GetInstance().playerData;
         saveData.storageCreo = StorageGlobalManager.GetInstance().getStorageCreo();
@@ -168,6 +169,7 @@ public class SaveManager {
 
     public void timeSave() {
         saveData.timeLeft = RewardManager.GetInstance().timeLeftGame;
+        FullSave();
     }
 
    

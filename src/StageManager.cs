@@ -352,11 +352,13 @@ public class StageManager : MonoBehaviour {
 
             RewardManager.GetInstance().DungeonRewardDrop(DungeonManager.GetInstance().GetDungeonReward(dungeonBossIndex + 1).Next());
 
-            // The last dungeon boss index is CurrentStageCount() - 1. At that point the conclusion
-            // runs before incrementBoss moves to the next entry.
+            // The last dungeon boss index is CurrentStageCount() - 1. The conclusion returns to the
+            // main stage as it was left: no boss of it moves on or pays, and the last dungeon
+            // reward stays shown.
             if (dungeonBossIndex == DungeonManager.GetInstance().CurrentStageCount() - 1)
             {
                 DungeonManager.GetInstance().DungeonConclusion();
+                return;
             }
 
             incrementBoss();

@@ -131,6 +131,21 @@ public class SaveAndOnlineTests {
 	}
 
 	[Fact]
+	public void PauseSavesTheGameWithTheTimeThePlayerLeft() {
+		GameTestHelper.Start();
+		Assert.InRange(RewardManager.GetInstance().timeLeftGame, DateTime.UtcNow.AddSeconds(-5), DateTime.UtcNow);
+		CurrencyManager.GetInstance().AddCurrency("EX", 1234);
+		StorageGlobalManager.GetInstance().AddToCreo(new ExportCreo(ECreo_ID.GALEWING, "STOREDKEY123", 4, 2, EAltColor.NONE, ""));
+		EngineLoop.ApplicationPause(true);
+		GameTestHelper.Restart();
+		Assert.Equal(1234, CurrencyManager.GetInstance().GetCurrency("EX"));
+		Assert.Equal("STOREDKEY123", StorageGlobalManager.GetInstance().getStorageCreo().Single().key);
+		float seconds = -1;
+		GameEqUtil.calculateAwayRewards((r, s) => seconds = s);
+		Assert.InRange(seconds, 0f, 5f);
+	}
+
+	[Fact]
 	public void AwayRewardCountsEachStartedMinute() {
 		string seed = GameTestHelper.WriteSeed();
 		GameTestHelper.Start(seed);

@@ -78,18 +78,44 @@ public class StageTests {
 	[Fact]
 	public void DungeonEndsAfterItsLastBossAndStaysClosed() {
 		GameTestHelper.Start();
+		GameTestHelper.Defeat();
+		Creo mainBoss = GameTestHelper.Boss;
+		float exp = CurrencyManager.GetInstance().GetCurrency("EX");
 		Assert.True(DungeonManager.GetInstance().EnterDungeon(EDungeon.CARBON_LAB));
 		Assert.True(Stage.IsDungeonActive());
 		int items = InventoryManager.GetInstance().inventory.Sum(i => i.quantity);
 		for (int i = 0; i < DungeonManager.GetInstance().CurrentStageCount(); i++) {
 			Assert.True(Stage.IsDungeonActive());
 			GameTestHelper.Defeat();
+			// Each kill but the last pays for the dungeon boss that comes next.
+			if (Stage.IsDungeonActive()) exp += GameEqUtil.ExpCalc(GameTestHelper.Boss, 1f);
 		}
 		Assert.False(Stage.IsDungeonActive());
+		// The main stage goes on where it was left, and the last dungeon reward stays shown.
+		Assert.Same(mainBoss, GameTestHelper.Boss);
+		Assert.Equal(1, BossManager.GetInstance().GetBossIndex());
+		Assert.Equal("2/10", GameTestHelper.Text("MonsterCount"));
+		Assert.Equal(exp, CurrencyManager.GetInstance().GetCurrency("EX"));
+		Assert.DoesNotContain("EXP", GameTestHelper.Text("RewardText"));
 		Assert.True(InventoryManager.GetInstance().inventory.Sum(i => i.quantity) >= items + DungeonManager.GetInstance().CurrentStageCount());
 		Assert.True(DungeonManager.GetInstance().dungeonResetTimer[EDungeon.CARBON_LAB] > System.DateTime.UtcNow.Ticks);
 		Assert.False(DungeonManager.GetInstance().EnterDungeon(EDungeon.CARBON_LAB));
+		Assert.Equal(2, Stage.currentSubStage);
+	}
+
+	[Fact]
+	public void ReloadAfterAStageSwitchGoesOnAtTheFirstSubStage() {
+		GameTestHelper.Start();
+		WalkToBoss();
+		GameTestHelper.Defeat();
+		GameTestHelper.Restart();
 		Assert.Equal(1, Stage.currentSubStage);
+		Assert.Equal("1/10", GameTestHelper.Text("MonsterCount"));
+		WalkToBoss();
+		Assert.Same(BossManager.GetInstance().GetCurrentStageBoss(), GameTestHelper.Boss);
+		Assert.False(GameTestHelper.Boss.HasFainted());
+		GameTestHelper.Defeat();
+		Assert.Equal(2, Stage.currentStage);
 	}
 
 	[Fact]
