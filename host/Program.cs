@@ -7,17 +7,23 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The engine's part: builds the scene, runs the frame loop and hands the player's commands to the
 /// game, one a line:
 ///   &lt;object or class&gt; &lt;member&gt; [args...]   call a method, or print / set a field or property
 ///   wait &lt;seconds&gt;                          run frames for that much game time
+///   press &lt;object&gt;                          the player's tap on the object's UI Button
+///   &lt;name&gt; = &lt;command&gt;                     keeps the result; $&lt;name&gt; then stands for it
+/// An object is named by its name, or &lt;name&gt;#&lt;N&gt; for the N-th of that name.
 /// At the end of input the application pauses, as a phone does when the game leaves the screen.
 /// </summary>
 public static class Program {
 	public const float FRAME = 1f / 30f;
 	private static readonly Dictionary<Type, object> made = new Dictionary<Type, object>();
+	private static readonly Dictionary<string, object> kept = new Dictionary<string, object>();
+	private static readonly object OK = new object();
 
 	public static void Main(string[] args) {
 		SceneBuilder.Build();
@@ -26,14 +32,19 @@ public static class Program {
 		while ((line = Console.ReadLine()) != null) {
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
-			try {
-				Console.WriteLine(Run(line));
-			} catch (Exception e) {
-				Exception inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
-				Console.WriteLine("ERROR: " + inner.GetType().Name + ": " + inner.Message);
-			}
+			Console.WriteLine(Answer(line));
 		}
 		EngineLoop.ApplicationPause(true);
+	}
+
+	/// <summary>What one command prints: its result, or one ERROR line.</summary>
+	public static string Answer(string pLine) {
+		try {
+			return Run(pLine);
+		} catch (Exception e) {
+			Exception inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+			return "ERROR: " + inner.GetType().Name + ": " + inner.Message;
+		}
 	}
 
 	/// <summary>Runs one command and gives what it prints.</summary>
@@ -43,13 +54,41 @@ public static class Program {
 			Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
 			return "waited " + words[1] + " s";
 		}
-		if (words.Count < 2) throw new ArgumentException("usage: <object or class> <member> [args...] | wait <seconds>");
+		if (words[0] == "press" && words.Count == 2) {
+			Button button = SceneObject(words[1]).GetComponent<Button>();
+			if (button == null) throw new ArgumentException(words[1] + " has no Button");
+			if (!button.interactable || !button.gameObject.activeInHierarchy) throw new ArgumentException(words[1] + " can't be pressed now");
+			button.onClick.Invoke();
+			EngineLoop.Step(0f);
+			return "pressed " + words[1];
+		}
+		string keep = null;
+		if (words.Count > 2 && words[1] == "=") {
+			keep = words[0];
+			words = words.Skip(2).ToList();
+		}
+		if (words.Count < 2) throw new ArgumentException("usage: [<name> =] <object or class> <member> [args...] | wait <seconds> | press <object>");
 		object target;
 		Type type;
 		Resolve(words[0], out target, out type);
-		string result = Invoke(target, type, words[1], words.Skip(2).ToArray());
+		object result = Invoke(target, type, words[1], words.Skip(2).ToArray());
 		EngineLoop.Step(0f);
-		return result;
+		if (keep != null) kept[keep] = result == OK ? null : result;
+		return result == OK ? "ok" : result is IEnumerator ? words[1] + " started" : Show(result);
+	}
+
+	/// <summary>A scene object by its name, or &lt;name&gt;#&lt;N&gt; for the N-th of that name (N from 1).</summary>
+	private static GameObject SceneObject(string pName) {
+		int hash = pName.LastIndexOf('#');
+		GameObject found = hash > 0 ? EngineLoop.Find(pName.Substring(0, hash), int.Parse(pName.Substring(hash + 1)) - 1) : EngineLoop.Find(pName);
+		if (found == null) throw new ArgumentException("no object named " + pName);
+		return found;
+	}
+
+	private static object Kept(string pName) {
+		object value;
+		if (!kept.TryGetValue(pName.Substring(1), out value)) throw new ArgumentException("no value named " + pName);
+		return value;
 	}
 
 	public static void Wait(float pSeconds) {
@@ -59,16 +98,26 @@ public static class Program {
 	}
 
 	private static void Resolve(string pName, out object pTarget, out Type pType) {
-		GameObject found = EngineLoop.Find(pName);
+		if (pName.StartsWith("$")) {
+			pTarget = Kept(pName);
+			if (pTarget == null) throw new ArgumentException(pName + " is null");
+			pType = pTarget.GetType();
+			return;
+		}
+		GameObject found = pName.Contains('#') ? SceneObject(pName) : EngineLoop.Find(pName);
 		if (found != null) {
 			pTarget = found;
 			pType = null;
 			return;
 		}
-		pType = typeof(GameManager).Assembly.GetType(pName)
-			?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetTypes().FirstOrDefault(t => t.Name == pName && t.IsPublic)).FirstOrDefault(t => t != null);
+		pType = TypeNamed(pName);
 		if (pType == null) throw new ArgumentException("no object or class named " + pName);
 		pTarget = null;
+	}
+
+	private static Type TypeNamed(string pName) {
+		return typeof(GameManager).Assembly.GetType(pName)
+			?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetTypes().FirstOrDefault(t => t.Name == pName && t.IsPublic)).FirstOrDefault(t => t != null);
 	}
 
 	private static object Instance(Type pType) {
@@ -92,29 +141,32 @@ public static class Program {
 		return flags;
 	}
 
-	private static string Invoke(object pTarget, Type pType, string pMember, string[] pArgs) {
-		if (pTarget is GameObject && typeof(GameObject).GetMember(pMember).Length == 0) {
+	private static object Invoke(object pTarget, Type pType, string pMember, string[] pArgs) {
+		// Member<Type> names the type argument of a generic method.
+		Match generic = Regex.Match(pMember, "^(\\w+)<([\\w,]+)>$");
+		Type[] typeArgs = generic.Success ? generic.Groups[2].Value.Split(',').Select(n => TypeNamed(n) ?? throw new ArgumentException("no class named " + n)).ToArray() : null;
+		string name = generic.Success ? generic.Groups[1].Value : pMember;
+		if (pTarget is GameObject && typeof(GameObject).GetMember(name).Length == 0) {
 			foreach (Component c in ((GameObject)pTarget).GetComponents<Component>()) {
-				if (c.GetType().GetMember(pMember, Flags(c.GetType(), false)).Length > 0) return Invoke(c, c.GetType(), pMember, pArgs);
+				if (c.GetType().GetMember(name, Flags(c.GetType(), false)).Length > 0) return Invoke(c, c.GetType(), pMember, pArgs);
 			}
 			throw new ArgumentException(((GameObject)pTarget).name + " has no " + pMember);
 		}
-		if (pTarget == null && pType.GetMember(pMember, Flags(pType, true)).Length == 0) {
+		if (pTarget == null && pType.GetMember(name, Flags(pType, true)).Length == 0) {
 			return Invoke(Instance(pType), pType, pMember, pArgs);
 		}
 		Type type = pTarget == null ? pType : pTarget.GetType();
 		BindingFlags flags = Flags(type, pTarget == null);
-		foreach (MethodInfo method in type.GetMethods(flags).Where(m => m.Name == pMember)) {
+		foreach (MethodInfo found in type.GetMethods(flags).Where(m => m.Name == name)) {
+			MethodInfo method = found.IsGenericMethodDefinition ? MakeGeneric(found, typeArgs, pArgs) : found;
+			if (method == null) continue;
 			ParameterInfo[] parameters = method.GetParameters();
 			if (pArgs.Length > parameters.Length || pArgs.Length < parameters.Count(p => !p.IsOptional && !typeof(Delegate).IsAssignableFrom(p.ParameterType))) continue;
 			object[] values = parameters.Select((p, i) => i < pArgs.Length ? Convert(pArgs[i], p.ParameterType)
 				: typeof(Delegate).IsAssignableFrom(p.ParameterType) ? Printer(p.ParameterType, pMember) : p.DefaultValue).ToArray();
 			object result = method.Invoke(pTarget, values);
-			if (result is IEnumerator) {
-				EngineLoop.StartCoroutine((IEnumerator)result);
-				return pMember + " started";
-			}
-			return method.ReturnType == typeof(void) ? "ok" : Show(result);
+			if (result is IEnumerator) EngineLoop.StartCoroutine((IEnumerator)result);
+			return method.ReturnType == typeof(void) ? OK : result;
 		}
 		PropertyInfo property = type.GetProperty(pMember, flags);
 		FieldInfo field = type.GetField(pMember, flags);
@@ -124,11 +176,36 @@ public static class Program {
 			object value = Convert(pArgs[0], valueType);
 			if (property != null) property.SetValue(pTarget, value); else field.SetValue(pTarget, value);
 		}
-		return Show(property != null ? property.GetValue(pTarget) : field.GetValue(pTarget));
+		return property != null ? property.GetValue(pTarget) : field.GetValue(pTarget);
 	}
 
+	/// <summary>
+	/// The generic method for the named type arguments, else for the types of the arguments that
+	/// its type parameters stand for; null when they can't be told.
+	/// </summary>
+	private static MethodInfo MakeGeneric(MethodInfo pMethod, Type[] pTypeArgs, string[] pArgs) {
+		ParameterInfo[] parameters = pMethod.GetParameters();
+		Type[] types = pTypeArgs ?? pMethod.GetGenericArguments().Select(g => {
+			int i = Array.FindIndex(parameters, p => p.ParameterType == g);
+			if (i < 0 || i >= pArgs.Length) return null;
+			object value = Convert(pArgs[i], typeof(object));
+			return value == null ? null : value.GetType();
+		}).ToArray();
+		return types.Length == pMethod.GetGenericArguments().Length && types.All(t => t != null) ? pMethod.MakeGenericMethod(types) : null;
+	}
+
+	/// <summary>
+	/// An argument: a kept $value, a scene object (or its component of the parameter's type) by
+	/// name, or text parsed to the parameter's type.
+	/// </summary>
 	private static object Convert(string pArg, Type pType) {
 		if (pArg == "null") return null;
+		object value = pArg.StartsWith("$") ? Kept(pArg) : null;
+		if (value == null && typeof(UnityEngine.Object).IsAssignableFrom(pType)) value = SceneObject(pArg);
+		if (value is GameObject && typeof(Component).IsAssignableFrom(pType)) {
+			value = ((GameObject)value).GetComponents<Component>().FirstOrDefault(pType.IsInstanceOfType) ?? throw new ArgumentException(pArg + " has no " + pType.Name);
+		}
+		if (value != null || pArg.StartsWith("$")) return value;
 		Type type = Nullable.GetUnderlyingType(pType) ?? pType;
 		if (type.IsEnum) return Enum.Parse(type, pArg, true);
 		if (type == typeof(string)) return pArg;

@@ -136,7 +136,10 @@ public static class SceneBuilder {
 			GameObject holder = Obj("ItemHolder" + i, items.transform);
 			holder.AddComponent<Outline>().enabled = false;
 			items.SelectedItems[i] = Img("SelectedItem" + i, holder.transform);
-			items.SelectedItems[i].gameObject.AddComponent<Button>().interactable = false;
+			Button slot = items.SelectedItems[i].gameObject.AddComponent<Button>();
+			slot.interactable = false;
+			int holderIndex = i;
+			slot.onClick.AddListener(() => items.SwitchItemSelcted(holderIndex));
 		}
 		items.Effects1 = new Text[] { Txt("Effect1A", items.transform), Txt("Effect1B", items.transform) };
 		items.Effects2 = new Text[] { Txt("Effect2A", items.transform), Txt("Effect2B", items.transform) };
@@ -144,7 +147,8 @@ public static class SceneBuilder {
 		items.ItemDescription = Txt("ItemDescription", items.transform);
 		items.ItemDescription.gameObject.AddComponent<Localize>();
 		items.InventoryItemPanel = Obj("InventoryItemPanel", items.transform).transform;
-		items.InventoryItem = Obj("InventoryItem");
+		// A prefab: kept outside the scene, copied into the panel.
+		items.InventoryItem = EngineLoop.Prefab(Obj("InventoryItem"));
 		items.InventoryItem.AddComponent<Button>();
 		items.InventoryItem.AddComponent<EquipableAvailableItem>().thumbnail = items.InventoryItem.AddComponent<Image>();
 

@@ -1,11 +1,11 @@
 using System;
 
 /// <summary>
-/// Makes the random keys of creos: 16 letters and digits, so no '_' or ';'.
+/// Makes the random keys of creos: 12 letters and digits (what an export string keeps), so no '_' or ';'.
 /// </summary>
 public class RandomString {
 	private const string CHARACTERS = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
-	private const int LENGTH = 16;
+	private const int LENGTH = 12;
 
 	public string NextString() {
 		char[] key = new char[LENGTH];

@@ -44,6 +44,7 @@ namespace UnityEngine {
 					}
 				}
 			}
+			copy.name += "(Clone)";
 			copy.SetActive(((GameObject)(Object)pOriginal).activeSelf);
 			return (T)(Object)copy;
 		}
@@ -292,9 +293,16 @@ namespace UnityEngine {
 			return null;
 		}
 
-		/// <summary>The live object of that name, or null.</summary>
-		public static GameObject Find(string pName) {
-			return objects.FirstOrDefault(o => !o.destroyed && o.name == pName);
+		/// <summary>The live object of that name (the pIndex-th of them in scene order), or null.</summary>
+		public static GameObject Find(string pName, int pIndex = 0) {
+			return objects.Where(o => !o.destroyed && o.name == pName).ElementAtOrDefault(pIndex);
+		}
+
+		/// <summary>Takes the object and its children out of the scene, as a prefab asset is kept.</summary>
+		public static GameObject Prefab(GameObject pObject) {
+			objects.Remove(pObject);
+			foreach (Transform child in pObject.transform.children) Prefab(child.gameObject);
+			return pObject;
 		}
 
 		private static List<MonoBehaviour> LiveBehaviours() {
