@@ -57,6 +57,8 @@ public static class SceneBuilder {
 		moves.moveSlots = new Image[5];
 		for (int i = 0; i < moves.moveSlots.Length; i++) {
 			moves.moveSlots[i] = Img("MoveSlot" + i, moves.transform);
+			int slot = i;
+			moves.moveSlots[i].gameObject.AddComponent<Button>().onClick.AddListener(() => moves.UseMove(slot));
 		}
 
 		RewardManager reward = Manager<RewardManager>("RewardManager");

@@ -13,6 +13,16 @@ public class BattleAnimManager : MonoBehaviour {
 		onFinish = pOnFinish;
 	}
 
+	/// <summary>
+	/// A move sets its callback and plays at once; a callback left on a manager that plays nothing
+	/// belongs to a move that plays elsewhere, and is dropped.
+	/// </summary>
+	void Update() {
+		if (playing == 0) {
+			onFinish = null;
+		}
+	}
+
 	public void NormalAnim(CreoAnimManager pTarget, string pClip, int pCount, bool pBuffed, float pScale = 1f, bool pFlipX = false, bool pFlipY = false) {
 		Play(pTarget, pBuffed ? pClip + "Elite" : pClip, pCount);
 	}

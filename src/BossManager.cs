@@ -24,6 +24,13 @@ public class BossManager : MonoBehaviour {
 	private int dungeonIndex;
 	private float bossTimer;
 	private Action onBossTimerFail;
+	private float attackTimer;
+
+	//The catch running on the boss: its link, the time left and what the taps have added
+	private Creo captureTarget;
+	private ItemData captureLink;
+	private float captureTime;
+	private int captureValue;
 
 	public static BossManager GetInstance() {
 		return instance;
@@ -35,7 +42,8 @@ public class BossManager : MonoBehaviour {
 
 	/// <summary>
 	/// The boss timer counts down while the battle runs and calls its failure at zero; the current
-	/// boss's boons and conditions tick.
+	/// boss's boons and conditions tick, it attacks the lead every BossAtkFreq seconds, and a catch
+	/// fails when its time runs out or the boss is gone.
 	/// </summary>
 	void Update() {
 		if (GameManager.GetInstance().gameplayPaused) {
@@ -44,6 +52,13 @@ public class BossManager : MonoBehaviour {
 		Creo boss = GetCurrentBoss();
 		if (boss != null) {
 			boss.Update();
+			if ((attackTimer += Time.deltaTime) >= GameEqUtil.BossAtkFreq()) {
+				attackTimer = 0;
+				AttackLead(boss);
+			}
+		}
+		if (captureTarget != null && ((captureTime -= Time.deltaTime) <= 0 || captureTarget != GetCurrentBoss())) {
+			captureTarget = null;
 		}
 		if (onBossTimerFail != null) {
 			bossTimer -= Time.deltaTime;
@@ -71,6 +86,66 @@ public class BossManager : MonoBehaviour {
 		}
 		bossIndex = 0;
 		idleIndex = 0;
+	}
+
+	/// <summary>
+	/// A hit of the boss takes a heart of the lead; out of hearts the lead faints unless it resists.
+	/// </summary>
+	private void AttackLead(Creo pBoss) {
+		Creo lead = PartyManager.GetInstance().partyCreo[0];
+		if (lead == null || lead.HasFainted() || !GameEqUtil.CanBossAttack(lead, pBoss, pBoss == GetCurrentStageBoss()) || GameEqUtil.BossEvasivenessCheck()) {
+			return;
+		}
+		if (lead.DamageCreo(1) && !GameEqUtil.FaintResistanceBoost(lead)) {
+			PartyManager.GetInstance().FaintCreo(0);
+		}
+	}
+
+	/// <summary>
+	/// Uses a LINK item of the inventory on the boss: one comes off its stack and a catch of
+	/// CaptureTime seconds starts. Refused for a boss that can't be caught or a link not held.
+	/// </summary>
+	public bool StartCapture(EItem_ID pLink) {
+		GeneralItem link = InventoryManager.GetInstance().inventory.Find(item => item.id == pLink);
+		Creo boss = GetCurrentBoss();
+		if (link == null || EItem_ID_Helper.GetItemType(pLink) != EItem_Type.LINK || !boss.CanBeCaptured()) {
+			return false;
+		}
+		InventoryManager.GetInstance().removeItemFromInventory(link);
+		captureTarget = boss;
+		captureLink = link.GetData();
+		captureTime = GameEqUtil.CaptureTime(boss);
+		captureValue = 0;
+		return true;
+	}
+
+	public bool IsCapturing() {
+		return captureTarget != null;
+	}
+
+	/// <summary>
+	/// A tap during a catch adds the link's tap value; reaching the catch cost catches a creo of the
+	/// boss's species, level and rank into the party's free slot, else into storage.
+	/// </summary>
+	internal void CaptureTap() {
+		captureValue += GameEqUtil.CaptureTapValue(captureLink, captureTarget);
+		if (captureValue < GameEqUtil.CaptureCost(captureTarget.level, captureTarget.rank, captureTarget.GetData().rarity, captureLink)) {
+			return;
+		}
+		Creo caught = new Creo(captureTarget.id, captureTarget.level, captureTarget.rank, EAltColor.NONE, true);
+		captureTarget = null;
+		int freePos = PartyManager.GetInstance().GetFreePosition();
+		if (freePos != -1) {
+			PartyManager.GetInstance().partyCreo[freePos] = caught;
+			PartyManager.GetInstance().InitPartyObjects();
+		} else {
+			StorageGlobalManager.GetInstance().AddToCreo(caught.ToExport());
+			StorageGlobalManager.GetInstance().UpdateStorageThumbnails();
+		}
+		SaveManager.GetInstance().AddCreoData(caught.id, true);
+		AnalyticsManager.GetInstance().captureCount++;
+		AnalyticsManager.GetInstance().FunnelCaptureUsed();
+		StageManager.GetInstance().EnemyCompleted(true);
 	}
 
 	public Creo[] GetBossCreoList() {

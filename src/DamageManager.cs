@@ -36,6 +36,13 @@ public class DamageManager {
 	}
 
 	public void ApplyMoveDamage(float pDamage, EMove_ID pMove) {
+		ApplyBossDamage(pDamage);
+	}
+
+	/// <summary>
+	/// A hit on the current boss: a tap or a support creo's attack.
+	/// </summary>
+	public void ApplyBossDamage(float pDamage) {
 		Damage(BossManager.GetInstance().GetCurrentBoss(), pDamage);
 	}
 

@@ -19,6 +19,36 @@ public class MoveManager : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// The lead's move cooldowns count down while the battle runs.
+	/// </summary>
+	void Update() {
+		Creo lead = PartyManager.GetInstance().partyCreo[0];
+		if (GameManager.GetInstance().gameplayPaused || lead == null) {
+			return;
+		}
+		for (int i = 0; i < lead.moveCooldownRemaining.Length; i++) {
+			lead.moveCooldownRemaining[i] = System.Math.Max(0f, lead.moveCooldownRemaining[i] - Time.deltaTime);
+		}
+	}
+
+	/// <summary>
+	/// The press on a move slot: the lead's move of that slot plays from the lead to the boss and
+	/// lands when its animation ends; the slot then cools down. False while it still cools down.
+	/// </summary>
+	public bool UseMove(int pSlot) {
+		Creo lead = PartyManager.GetInstance().partyCreo[0];
+		if (lead.moveCooldownRemaining[pSlot] > 0) {
+			return false;
+		}
+		EMove_ID move = lead.GetMoves()[pSlot].Value;
+		CreoAnimManager leadAnim = PartyManager.GetInstance().creoPartyObjects[0].GetComponent<CreoAnimManager>();
+		CreoAnimManager bossAnim = BossManager.GetInstance().creoBoss.GetComponent<CreoAnimManager>();
+		EMove_ID_Helper.RunAnimation(move, () => EMove_ID_Helper.DoMove(move, lead, BossManager.GetInstance().GetCurrentBoss(), leadAnim, bossAnim), leadAnim.gameObject, bossAnim.gameObject);
+		lead.moveCooldownRemaining[pSlot] = GameEqUtil.MoveCoolDown(lead.level, move) * GameEqUtil.MoveRechargeBoost(lead, (int)GameManager.GetInstance().moveData[move].skillType);
+		return true;
+	}
+
+	/// <summary>
 	/// The creo's first moves, as many as its rarity enables, fill the slots with their icons; the
 	/// other slots are hidden.
 	/// </summary>

@@ -10,6 +10,9 @@ public class PartyManager : MonoBehaviour {
 
 	public Creo[] partyCreo { get; set; } = new Creo[5];
 
+	//Seconds until a fainted creo of each slot comes back, while it recovers
+	private float?[] recovery = new float?[5];
+
 	public static PartyManager GetInstance() {
 		return instance;
 	}
@@ -19,17 +22,40 @@ public class PartyManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Boons and conditions of the party tick while the battle runs.
+	/// While the battle runs, boons and conditions of the party tick, the creos beside the lead
+	/// attack the boss at their cooldown, and fainted creos recover.
 	/// </summary>
 	void Update() {
 		if (GameManager.GetInstance().gameplayPaused) {
 			return;
 		}
-		foreach (Creo creo in partyCreo) {
-			if (creo != null) {
-				creo.Update();
+		for (int i = 0; i < partyCreo.Length; i++) {
+			Creo creo = partyCreo[i];
+			if (creo == null) {
+				continue;
+			}
+			creo.Update();
+			if (recovery[i].HasValue && (recovery[i] -= Time.deltaTime) <= 0) {
+				recovery[i] = null;
+				if (creo.HasFainted()) {
+					creo.Faint(false);
+					creoPartyObjects[i].GetComponent<CreoManager>().ReviveCreo();
+				}
+			}
+			if (i > 0 && !creo.HasFainted() && creo.CanAttack()) {
+				DamageManager.GetInstance().ApplyBossDamage(GameEqUtil.CreoSupportDmg(creo, BossManager.GetInstance().GetCurrentBoss()));
 			}
 		}
+	}
+
+	/// <summary>
+	/// The creo of the slot faints: the rewarded ad is offered for it, and it comes back at full
+	/// health after its recovery time.
+	/// </summary>
+	internal void FaintCreo(int pSlot) {
+		partyCreo[pSlot].Faint();
+		recovery[pSlot] = GameEqUtil.CreoFaintRecoveryTime(partyCreo[pSlot]);
+		RewardManager.GetInstance().faintReward = true;
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -165,5 +166,141 @@ public class BattleTests {
 		float health = creo.GetStat(EStatType.HEALTH);
 		Assert.Equal((float)Math.Round(0.3f * Math.Pow(health, 0.1) * Math.Pow(10, 5) + 12 * Math.Pow(10, 4) + 5), GameEqUtil.BossHP(creo));
 		Assert.Equal((int)Math.Min(20, Math.Max(1, Math.Ceiling(20f * (2f * health * Math.Pow(10, 0.4f)) / 600 + 1))), GameEqUtil.CreoHearts(creo));
+	}
+
+	[Fact]
+	public void SupportCreosAttackTheBossAtTheirCooldown() {
+		GameTestHelper.Start();
+		Creo support = new Creo(ECreo_ID.GALEWING, 1, EAltColor.NONE, true);
+		PartyManager.GetInstance().partyCreo[1] = support;
+		Creo boss = GameTestHelper.Boss;
+		float hit = GameEqUtil.CreoSupportDmg(support, boss);
+		Program.Wait(5.1f);
+		Assert.Equal((float)Math.Round(boss.totalHP - hit), boss.currentHP);
+		Program.Wait(GameEqUtil.CreoSupportAtkCooldown(support) - 0.2f);
+		Assert.Equal((float)Math.Round(boss.totalHP - hit), boss.currentHP);
+		support.level = 30;
+		Program.Wait(0.3f);
+		Assert.True(boss.HasFainted());
+		Assert.Equal(2, StageManager.GetInstance().currentSubStage);
+	}
+
+	[Fact]
+	public void BossHitsTakeTheLeadsHeartsUntilItFaintsAndRecovers() {
+		GameTestHelper.Start();
+		Creo lead = GameTestHelper.Lead;
+		lead.level = 20;
+		lead.restoreHP();
+		// A boss of the lead's kind never misses it, and far above it always hits.
+		BossManager.GetInstance().SetBossCreoList(new[] { new Creo(lead.id, 400, lead.rank, EAltColor.NONE, false) });
+		int hearts = lead.currentHearts;
+		Program.Wait(GameEqUtil.BossAtkFreq() * (hearts - 1) + 0.1f);
+		Assert.Equal(1, lead.currentHearts);
+		Assert.False(lead.HasFainted());
+		Program.Wait(GameEqUtil.BossAtkFreq());
+		Assert.True(lead.HasFainted());
+		Assert.True(RewardManager.GetInstance().faintReward);
+		Program.Wait(GameEqUtil.CreoFaintRecoveryTime(lead) - 0.2f);
+		Assert.True(lead.HasFainted());
+		Program.Wait(0.3f);
+		Assert.Equal(lead.totalHP, lead.currentHP);
+		Assert.Equal(hearts, lead.currentHearts);
+
+		// The rewarded ad brings it back at once.
+		Program.Wait(GameEqUtil.BossAtkFreq() * hearts);
+		Assert.True(lead.HasFainted());
+		IAPManager.GetInstance().ShowRewardedAd();
+		Program.Wait(Program.FRAME);
+		Assert.False(lead.HasFainted());
+	}
+
+	[Fact]
+	public void TapsHitForTapDamageOrACritical() {
+		GameTestHelper.Start();
+		Creo boss = StrongBoss();
+		float tap = GameEqUtil.TapDmg(GameTestHelper.Lead, boss);
+		float hp = boss.currentHP;
+		bool critical = false;
+		for (int i = 0; i < 200; i++) {
+			float dmg = TapManager.GetInstance().Tap();
+			Assert.True(TapManager.GetInstance().held);
+			Assert.Equal((float)Math.Round(hp - dmg), boss.currentHP);
+			hp = boss.currentHP;
+			if (dmg != tap) {
+				Assert.Equal(tap * GameEqUtil.TapCriticalCalc(), dmg, 3);
+				critical = true;
+			}
+			TapManager.GetInstance().Release();
+		}
+		Assert.True(critical);
+	}
+
+	[Fact]
+	public void MoveSlotUsesTheLeadsMoveThenCoolsDown() {
+		GameTestHelper.Start();
+		Creo boss = StrongBoss();
+		Creo lead = GameTestHelper.Lead;
+		float dmg = GameEqUtil.CreoMoveDmg(GameManager.GetInstance().moveData[EMove_ID.BITE], lead, boss);
+		Program.Run("press MoveSlot0");
+		float cooldown = lead.moveCooldownRemaining[0];
+		Assert.Equal(GameEqUtil.MoveCoolDown(1, EMove_ID.BITE) * GameEqUtil.MoveRechargeBoost(lead, 0), cooldown);
+		Program.Wait(tk2dSpriteAnimator.ClipLength + 0.05f);
+		Assert.Equal((float)Math.Round(boss.totalHP - dmg), boss.currentHP);
+		Assert.InRange(lead.moveCooldownRemaining[0], cooldown - tk2dSpriteAnimator.ClipLength - 0.2f, cooldown - tk2dSpriteAnimator.ClipLength);
+
+		// Still cooling down: the press does nothing.
+		float hp = boss.currentHP;
+		Assert.False(MoveManager.GetInstance().UseMove(0));
+		Program.Wait(tk2dSpriteAnimator.ClipLength + 0.05f);
+		Assert.Equal(hp, boss.currentHP);
+
+		// Each move's callback runs once, even where the move plays on another creo than it was set on.
+		GameObject leadObject = PartyManager.GetInstance().creoPartyObjects[0];
+		foreach (EMove_ID move in GameManager.GetInstance().moveData.Keys) {
+			int calls = 0;
+			EMove_ID_Helper.RunAnimation(move, () => calls++, leadObject, BossManager.GetInstance().creoBoss);
+			Program.Wait(3f);
+			EMove_ID_Helper.RunAnimation(EMove_ID.BITE, null, leadObject, BossManager.GetInstance().creoBoss);
+			Program.Wait(3f);
+			Assert.True(calls == 1, move + " called back " + calls + " times");
+		}
+	}
+
+	[Fact]
+	public void CatchWithEnoughTapsTakesTheBossIntoTheParty() {
+		GameTestHelper.Start();
+		InventoryManager inventory = InventoryManager.GetInstance();
+		Creo boss = GameTestHelper.Boss;
+		Assert.False(BossManager.GetInstance().StartCapture(EItem_ID.DOMINUS_LINK));
+		inventory.addItemToInventory(EItem_ID.DOMINUS_LINK, 1);
+		inventory.addItemToInventory(EItem_ID.LINK, 1);
+		Assert.True(BossManager.GetInstance().StartCapture(EItem_ID.DOMINUS_LINK));
+		Assert.DoesNotContain(inventory.inventory, item => item.id == EItem_ID.DOMINUS_LINK);
+		for (int i = 0; i < 100 && BossManager.GetInstance().IsCapturing(); i++) {
+			TapManager.GetInstance().Tap();
+		}
+		Creo caught = PartyManager.GetInstance().partyCreo[1];
+		Assert.Equal(new object[] { boss.id, boss.level, boss.rank }, new object[] { caught.id, caught.level, caught.rank });
+		Assert.Contains(boss.id, SaveManager.GetInstance().GetData().creoCaught);
+		Assert.Equal(1, AnalyticsManager.GetInstance().captureCount);
+		Assert.Equal(AnalyticsManager.CAPTURE_FUNNEL, UnityEngine.Analytics.Analytics.events.Last().Key);
+		Assert.Equal(2, StageManager.GetInstance().currentSubStage);
+
+		// A catch whose time runs out fails, and taps hit again.
+		Creo next = GameTestHelper.Boss;
+		Assert.True(BossManager.GetInstance().StartCapture(EItem_ID.LINK));
+		TapManager.GetInstance().Tap();
+		Assert.Equal(next.totalHP, next.currentHP);
+		Program.Wait(GameEqUtil.CaptureTime(next) + 0.1f);
+		Assert.False(BossManager.GetInstance().IsCapturing());
+		TapManager.GetInstance().Tap();
+		Assert.True(next.currentHP < next.totalHP);
+
+		// An NPC boss can't be caught.
+		inventory.addItemToInventory(EItem_ID.LINK, 1);
+		BossManager.GetInstance().SetBossCreoList(new[] { new Creo(ECreo_ID.EMBERKIT, 5, EAltColor.NONE, false, ENPC_Type.FARMER) });
+		BossManager.GetInstance().bossIndex = 0;
+		Assert.False(BossManager.GetInstance().StartCapture(EItem_ID.LINK));
+		Assert.Equal(1, inventory.inventory.Single(item => item.id == EItem_ID.LINK).quantity);
 	}
 }
