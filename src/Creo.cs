@@ -491,9 +491,9 @@ public class Creo {
 		this.GetAllTraits ();
 
 		EMove_ID? unlockedMove = this.MoveUnlocked(this.level);
-		// moves must already be built, or this throws on null. MoveUnlocked is checked against the
-		// current form's move list.
-		if(unlockedMove.HasValue && !this.moves.Contains(unlockedMove)) {
+		// GetMoves builds the moves of a creo read from a save first. MoveUnlocked is checked
+		// against the current form's move list.
+		if(unlockedMove.HasValue && !this.GetMoves().Contains(unlockedMove)) {
 			this.moves.Add (unlockedMove);
 		}
 		PartyManager.GetInstance ().updatePartyHearts ();

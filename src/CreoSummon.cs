@@ -30,6 +30,16 @@ public class CreoSummon : MonoBehaviour, IPointerUpHandler, IPointerDownHandler 
 	private bool cancelled;
 	private bool canCancel;
 
+	private static CreoSummon instance;
+
+	public static CreoSummon GetInstance() {
+		return instance;
+	}
+
+	void Awake () {
+		instance = this;
+	}
+
 	void Start () {
 	}
 

@@ -10,5 +10,6 @@ public static class ExitGame {
 		SaveManager.GetInstance().InitFields();
 		StageManager.GetInstance().initalizeStageData();
 		GameManager.GetInstance().RestartFromSave();
+		StageManager.GetInstance().RestartStage();
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Security;
@@ -23,6 +24,12 @@ public class IAPManager : IStoreListener
   private const int NOT_AVAILABLE = 1;
   private static IAPManager instance;
   private CrossPlatformValidator validator;
+  //The store's entries bought with money, and the product of each
+  private static readonly Dictionary<EStore_Items, string> storeProducts = new Dictionary<EStore_Items, string>
+  {
+    { EStore_Items.PRIME_GEMMA, kPG1 }, { EStore_Items.FEW_PRIME_GEMMA, kPG5 }, { EStore_Items.SOME_PRIME_GEMMA, kPG10 },
+    { EStore_Items.MANY_PRIME_GEMMA, kPG20 }, { EStore_Items.PILES_OF_PRIME_GEMMA, kPG50 }
+  };
   public IAPManager()
   {
     validator = new CrossPlatformValidator(GooglePlayTangle.Data(), AppleTangle.Data(), Application.bundleIdentifier);
@@ -119,6 +126,40 @@ public class IAPManager : IStoreListener
   {
     // Purchasing set-up has not succeeded. Check error for reason. Consider sharing this reason with the user.
     Debug.LogError("OnInitializeFailed InitializationFailureReason:" + error);
+  }
+
+  public void OpenStore()
+  {
+    AnalyticsManager.GetInstance().TrackStoreEntrance();
+  }
+
+  /// <summary>
+  /// Buys a store entry: a gem pack with money, through the store; anything else with gems (PG),
+  /// granting its summon or item. False when the gems fall short of its cost.
+  /// </summary>
+  public bool BuyStoreItem(EStore_Items pEntry)
+  {
+    if (storeProducts.ContainsKey(pEntry))
+    {
+      BuyProductID(storeProducts[pEntry]);
+      return true;
+    }
+    ShopItem entry = new ShopItem(pEntry);
+    if (CurrencyManager.GetInstance().GetCurrency("PG") < entry.GetCost())
+    {
+      return false;
+    }
+    CurrencyManager.GetInstance().AddCurrency("PG", -entry.GetCost());
+    if (entry.GetItem() == ShopItem.SUMMON)
+    {
+      CreoSummon.GetInstance().setupSummon(pEntry == EStore_Items.ALT_CREO_SUMMON, pEntry == EStore_Items.CREO_SUMMON_PLUS);
+    }
+    else
+    {
+      InventoryManager.GetInstance().addItemToInventory(EItem_ID_Helper.ValueOf(entry.GetItem()), 1);
+    }
+    AnalyticsManager.GetInstance().TrackStorePurchase(pEntry);
+    return true;
   }
 
   // This will signal to the store that user is trying to buy a product, which will result in either 

@@ -76,6 +76,23 @@ public class PartyManager : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// The party creo of the slot levels up for its EXP cost, then evolves where it may. False when
+	/// it can't level up or the EX falls short.
+	/// </summary>
+	public bool LevelUpCreo(int pSlot) {
+		Creo creo = partyCreo[pSlot];
+		float cost = creo.GetExpToNextLevel();
+		if (!creo.CanLevelUp() || CurrencyManager.GetInstance().GetCurrency("EX") < cost) {
+			return false;
+		}
+		CurrencyManager.GetInstance().AddCurrency("EX", -cost);
+		creo.LevelUp();
+		EvolutionManager.GetInstance().Evolve(creo, pSlot);
+		StorageGlobalManager.GetInstance().updateCreoLevelList();
+		return true;
+	}
+
+	/// <summary>
 	/// The first empty slot, or -1 when the party is full.
 	/// </summary>
 	public int GetFreePosition() {

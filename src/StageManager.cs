@@ -464,6 +464,18 @@ public class StageManager : MonoBehaviour {
         return GetStageLocation(currentStage);
     }
 
+    /// <summary>
+    /// Goes on from the save as a new start would: on the main stage with no boss pending, and the
+    /// stage markers and party lock of a start.
+    /// </summary>
+    internal void RestartStage()
+    {
+        isBoss = false;
+        BossManager.GetInstance().StopBossTimer();
+        GoToMainStage();
+        Start();
+    }
+
     internal void NewGameSetup()
     {
         currentSubStage = 1;

@@ -69,14 +69,25 @@ public class BattleTests {
 		Assert.Equal(EBoons.REGEN, lead.boons[0].id);
 	}
 
+	private static void GiveExpFor(Creo pCreo, int pLevels) {
+		Creo copy = new Creo(pCreo.id, pCreo.level, pCreo.rank, EAltColor.NONE, true);
+		for (int i = 0; i < pLevels; i++, copy.level++) {
+			CurrencyManager.GetInstance().AddCurrency("EX", copy.GetExpToNextLevel());
+		}
+	}
+
 	[Fact]
 	public void LevelUpLearnsTheMoveOfThatLevelAndShowsIt() {
 		GameTestHelper.Start();
 		Creo lead = GameTestHelper.Lead;
+		GiveExpFor(lead, 3);
 		for (int i = 0; i < 3; i++) {
-			lead.LevelUp();
+			Assert.True(PartyManager.GetInstance().LevelUpCreo(0));
 		}
+		Assert.False(PartyManager.GetInstance().LevelUpCreo(0));
+		Assert.Equal(0, CurrencyManager.GetInstance().GetCurrency("EX"));
 		Assert.Equal(4, lead.level);
+		Assert.Equal("Lv. 4", GameTestHelper.Text("CreoLevel0"));
 		Assert.Contains(EMove_ID.KINDLE, lead.GetMoves());
 		Assert.Contains("Kindle", GameTestHelper.Text("MessageText"));
 		Assert.True(EngineLoop.Find("MessagePanel").activeSelf);
@@ -87,8 +98,9 @@ public class BattleTests {
 	public void EvolvesByLevel() {
 		GameTestHelper.Start();
 		Creo lead = GameTestHelper.Lead;
-		lead.level = 10;
-		EvolutionManager.GetInstance().Evolve(lead, 0);
+		lead.level = 9;
+		GiveExpFor(lead, 1);
+		PartyManager.GetInstance().LevelUpCreo(0);
 		Assert.Equal(ECreo_ID.BLAZEHOUND, lead.id);
 		Assert.Equal("Blazehound", lead.name);
 		Assert.Equal(ECreo_ID.EMBERKIT, lead.evolveLevel[10]);
@@ -99,15 +111,20 @@ public class BattleTests {
 	}
 
 	[Fact]
-	public void EvolvesByElementKeepingACustomName() {
+	public void CreoFromTheSaveLearnsItsMoveAndEvolvesByElementKeepingACustomName() {
 		GameTestHelper.Start();
-		Creo creo = new Creo(ECreo_ID.PEBBLEMITE, 5, EAltColor.NONE, true);
+		Creo creo = new Creo(ECreo_ID.PEBBLEMITE, 4, EAltColor.NONE, true);
 		creo.SetName("Rocky");
 		creo.setNameChanged(true);
-		PartyManager.GetInstance().partyCreo[1] = creo;
-		Assert.False(EvolutionManager.GetInstance().CanEvolveByLevel(creo));
 		creo.AddElementBias(EElements.WATER, 100);
-		EvolutionManager.GetInstance().Evolve(creo, 1);
+		PartyManager.GetInstance().partyCreo[1] = creo;
+		SaveManager.GetInstance().FullSave();
+		GameTestHelper.Restart();
+		creo = PartyManager.GetInstance().partyCreo[1];
+		Assert.False(EvolutionManager.GetInstance().CanEvolveByLevel(creo));
+		GiveExpFor(creo, 1);
+		Assert.True(PartyManager.GetInstance().LevelUpCreo(1));
+		Assert.Contains("Rock Slide", GameTestHelper.Text("MessageText"));
 		Assert.Equal(ECreo_ID.MUDLURK, creo.id);
 		Assert.Equal("Rocky", creo.name);
 	}
@@ -249,10 +266,10 @@ public class BattleTests {
 		Assert.InRange(lead.moveCooldownRemaining[0], cooldown - tk2dSpriteAnimator.ClipLength - 0.2f, cooldown - tk2dSpriteAnimator.ClipLength);
 
 		// Still cooling down: the press does nothing.
-		float hp = boss.currentHP;
+		boss.Reset();
 		Assert.False(MoveManager.GetInstance().UseMove(0));
 		Program.Wait(tk2dSpriteAnimator.ClipLength + 0.05f);
-		Assert.Equal(hp, boss.currentHP);
+		Assert.Equal(boss.totalHP, boss.currentHP);
 
 		// Each move's callback runs once, even where the move plays on another creo than it was set on.
 		GameObject leadObject = PartyManager.GetInstance().creoPartyObjects[0];

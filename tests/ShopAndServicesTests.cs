@@ -83,6 +83,25 @@ public class ShopAndServicesTests {
 	}
 
 	[Fact]
+	public void GemShopSellsSummonsAndItemsForGems() {
+		GameTestHelper.Start();
+		IAPManager.GetInstance().OpenStore();
+		Assert.Equal(AnalyticsManager.STORE_ENTRANCE, Analytics.events.Last().Key);
+		CurrencyManager.GetInstance().AddCurrency("PG", 500);
+		Assert.True(IAPManager.GetInstance().BuyStoreItem(EStore_Items.CREO_SUMMON));
+		Assert.True(EngineLoop.Find("SummonPanel").activeSelf);
+		Assert.True(IAPManager.GetInstance().BuyStoreItem(EStore_Items.LINK));
+		Assert.Equal(350, Gems);
+		Assert.Equal(1, InventoryManager.GetInstance().inventory.Single(item => item.id == EItem_ID.LINK).quantity);
+		Assert.Equal("LINK", Analytics.events.Last().Value["item"]);
+		Assert.False(IAPManager.GetInstance().BuyStoreItem(EStore_Items.DOMINUS_LINK));
+		Assert.Equal(350, Gems);
+		// A gem pack is bought with money, which the store doesn't take.
+		IAPManager.GetInstance().BuyStoreItem(EStore_Items.PRIME_GEMMA);
+		Assert.Equal(350, Gems);
+	}
+
+	[Fact]
 	public void DataDownloadsFromTheLocalServer() {
 		string folder = Path.Combine(Path.GetTempPath(), "creo-tests", Guid.NewGuid().ToString("N"));
 		TcpListener free = new TcpListener(System.Net.IPAddress.Loopback, 0);

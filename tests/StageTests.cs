@@ -138,18 +138,34 @@ public class StageTests {
 	}
 
 	[Fact]
-	public void PrestigeSendsThePartyBackToLevelOneAndStageZero() {
+	public void PrestigeGivesSkillPointsAndStartsStageZeroFresh() {
 		GameTestHelper.Start();
 		GameTestHelper.Lead.level = 40;
+		Stage.StageCompleted(3);
+		Assert.False(PrestigeManager.GetInstance.Prestige());
 		Stage.StageCompleted(51);
-		Assert.True(SkillManager.GetInstance().prestigeAllowed);
-		SaveManager.GetInstance().PrestigeSave();
+		GameTestHelper.Defeat();
+		WalkToBoss();
+		Program.Wait(GameEqUtil.BossTime() + 0.5f);
+		Assert.True(Stage.IsIdleStageActive());
+		int points = GameEqUtil.SkillPts();
+		Assert.True(PrestigeManager.GetInstance.Prestige());
+		Assert.Equal(points, CurrencyManager.GetInstance().GetCurrency("SC"));
+		Assert.Equal(1, GameManager.GetInstance().playerData.prestige);
+		Assert.Equal(AnalyticsManager.PRESTIGE, UnityEngine.Analytics.Analytics.events.Last().Key);
 		Assert.Equal(1, GameTestHelper.Lead.level);
 		Assert.Equal(0, Stage.currentStage);
 		Assert.Equal(1, Stage.currentSubStage);
 		Assert.Equal(0, CurrencyManager.GetInstance().GetCurrency("EX"));
+		Assert.False(Stage.IsIdleStageActive() || Stage.IsBoss() || Stage.IsDungeonActive());
+		Assert.Equal("", GameTestHelper.Text("BossTimerText"));
 		Assert.Equal("1/10", GameTestHelper.Text("MonsterCount"));
 		Assert.Equal(1, GameTestHelper.Boss.level);
+		Transform markers = EngineLoop.Find("StageIndicatorSpawn").transform;
+		Assert.Equal("1", markers.GetChild(markers.childCount - 1).GetComponent<StageIndicatorObject>().StageNumber.text);
+		// The first run's tutorials do not come back.
+		GameTestHelper.Defeat();
+		Assert.NotEqual(6, HardCodeLab.TutorialMaster.tutorial.running);
 	}
 
 	[Fact]

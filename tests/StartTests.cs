@@ -31,6 +31,26 @@ public class StartTests {
 	}
 
 	[Fact]
+	public void SkillIsBoughtWithSkillPointsOnceItsPrerequisitesAre() {
+		GameTestHelper.Start();
+		PlayerData player = GameManager.GetInstance().playerData;
+		Skill bullseye = player.playerSkills[(int)EPlayer_Skills.BULLSEYE];
+		Assert.False(SkillManager.GetInstance().PurchaseSkill(EPlayer_Skills.BULLSEYE));
+		CurrencyManager.GetInstance().AddCurrency("SC", 10);
+		Assert.False(SkillManager.GetInstance().PurchaseSkill(EPlayer_Skills.FORTUNE));
+		int cost = bullseye.GetCost();
+		Assert.True(SkillManager.GetInstance().PurchaseSkill(EPlayer_Skills.BULLSEYE));
+		Assert.Equal(10 - cost, CurrencyManager.GetInstance().GetCurrency("SC"));
+		Assert.Equal(SkillManager.SkillStatus.UNLOCKED, bullseye.skillStatus);
+		Assert.True(TapManager.GetInstance().GetCriticalChanceModifier() > 0);
+		Assert.True(SkillManager.GetInstance().PurchaseSkill(EPlayer_Skills.FORTUNE));
+		// At its max level a skill is not sold again.
+		player.playerSkills[(int)EPlayer_Skills.TRAVELER].level = 5;
+		CurrencyManager.GetInstance().AddCurrency("SC", 1000);
+		Assert.False(SkillManager.GetInstance().PurchaseSkill(EPlayer_Skills.TRAVELER));
+	}
+
+	[Fact]
 	public void CreoStatsMovesAndItemsComeFromTheirFiles() {
 		GameTestHelper.Start();
 		// Rank 5, COMMON: 1 * 0.75 + 2 * 5^1.5 + 5 = 28 points; health is 30 of 100.
