@@ -287,12 +287,15 @@ public class BattleTests {
 	public void CatchWithEnoughTapsTakesTheBossIntoTheParty() {
 		GameTestHelper.Start();
 		InventoryManager inventory = InventoryManager.GetInstance();
+		Assert.False(BossManager.GetInstance().StartCapture(EItem_ID.LINK));
+		CurrencyManager.GetInstance().AddCurrency("PG", 50);
+		Assert.True(IAPManager.GetInstance().BuyStoreItem(EStore_Items.LINK));
+		// The plain link bought in the shop catches a common boss of the highest rank in 100 taps.
+		BossManager.GetInstance().GetBossCreoList()[0] = new Creo(ECreo_ID.PEBBLEMITE, GameTestHelper.Boss.level, 10, EAltColor.NONE, false);
 		Creo boss = GameTestHelper.Boss;
-		Assert.False(BossManager.GetInstance().StartCapture(EItem_ID.DOMINUS_LINK));
-		inventory.addItemToInventory(EItem_ID.DOMINUS_LINK, 1);
+		Assert.True(BossManager.GetInstance().StartCapture(EItem_ID.LINK));
+		Assert.DoesNotContain(inventory.inventory, item => item.id == EItem_ID.LINK);
 		inventory.addItemToInventory(EItem_ID.LINK, 1);
-		Assert.True(BossManager.GetInstance().StartCapture(EItem_ID.DOMINUS_LINK));
-		Assert.DoesNotContain(inventory.inventory, item => item.id == EItem_ID.DOMINUS_LINK);
 		for (int i = 0; i < 100 && BossManager.GetInstance().IsCapturing(); i++) {
 			TapManager.GetInstance().Tap();
 		}
