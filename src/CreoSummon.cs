@@ -102,7 +102,7 @@ public class CreoSummon : MonoBehaviour, IPointerUpHandler, IPointerDownHandler 
 				sprite.AnimationEventTriggered = null;
 			}
 			// On max loop, close the animation
-			if (loop >= MAX_ANIM_LOOP) {
+			else if (loop >= MAX_ANIM_LOOP) {
 				// A tap during the finish clip no longer sets cancelled.
 				canCancel = false;
 				LaunchInfo();

@@ -41,6 +41,15 @@ public class SummonAndItemTests {
 		ExportCreo stored = StorageGlobalManager.GetInstance().getStorageCreo().Single();
 		Assert.Equal(EAltColor.ALT, stored.color);
 		Assert.NotNull(EngineLoop.Find("StorageThumbnail0").GetComponent<Image>().sprite);
+
+		// A tap just before the last loop's event ends the summon once: the badges move up once.
+		Summon.Reset();
+		Summon.setupSummon(false, false);
+		Program.Wait(15.5f);
+		Summon.OnPointerUp(null);
+		Program.Wait(3f);
+		Assert.Equal(60f, EngineLoop.Find("RankHolder").transform.position.y);
+		Assert.Equal(2, StorageGlobalManager.GetInstance().getStorageCreo().Count);
 	}
 
 	[Fact]
