@@ -18,7 +18,7 @@ public class SocialManager : MonoBehaviour {
 
     public static SocialManager GetInstance() {
         if (instance == null) {
-            instance = new SocialManager();
+            instance = new GameObject("SocialManager").AddComponent<SocialManager>();
         }
         return instance;
     }

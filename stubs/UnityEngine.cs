@@ -49,9 +49,14 @@ namespace UnityEngine {
 			return (T)(Object)copy;
 		}
 
+		// As in Unity, a destroyed object and a component made with new (on no object) equal null.
+		private static bool IsNull(Object o) {
+			return ReferenceEquals(o, null) || (o is GameObject && ((GameObject)o).destroyed) || (o is Component && ReferenceEquals(((Component)o).gameObject, null));
+		}
+
 		public static bool operator ==(Object a, Object b) {
-			bool aNull = ReferenceEquals(a, null) || (a is GameObject && ((GameObject)a).destroyed);
-			bool bNull = ReferenceEquals(b, null) || (b is GameObject && ((GameObject)b).destroyed);
+			bool aNull = IsNull(a);
+			bool bNull = IsNull(b);
 			if (aNull || bNull) return aNull && bNull;
 			return ReferenceEquals(a, b);
 		}

@@ -173,6 +173,7 @@ public class StageTests {
 		GameTestHelper.Start();
 		Assert.True(SocialManager.GetInstance().CheckGoogleConnection());
 		Assert.True(SocialManager.GetInstance().ConnectToGooglePlayServices());
+		Assert.True(SocialManager.GetInstance().IsConnectedToGooglePlayService);
 		SocialManager.GetInstance().UnlockAchievement("ACHIEVEMENT_TEST");
 		Assert.Equal(100.0, Social.achievements["ACHIEVEMENT_TEST"]);
 		Social.achievements.Remove("ACHIEVEMENT_NEW_AREA_ID");
