@@ -23,15 +23,16 @@ public class XmlManager {
     private string fileName;
 
     /// <summary>
-    /// Coroutine: isLoaded is only set when the request succeeds, so on error xmlData keeps its
-    /// previous value.
+    /// Coroutine: isLoaded is cleared at the start and set only when the request succeeds; on
+    /// error xmlData and the file name keep the last loaded file's.
     /// </summary>
     public IEnumerator PingServer(string pFileName) {
-        fileName = pFileName;
+        isLoaded = false;
         string url = "https://gamedata.example/tapcreo/data/" + pFileName;
         WWW www = new WWW(url);
         yield return www;
         if (www.error == null) {
+            fileName = pFileName;
             xmlData = Encoding.UTF8.GetString(www.bytes);
             isLoaded = true;
         }
@@ -42,7 +43,7 @@ public class XmlManager {
     }
 
     /// <summary>
-    /// Writes to the file name from the last PingServer call.
+    /// Writes to the file name from the last PingServer call that succeeded.
     /// </summary>
     public void WriteXmlToFile() {
         System.IO.File.WriteAllText(ROOT + fileName, xmlData);

@@ -130,10 +130,10 @@ public class ShopAndServicesTests {
 			Assert.True(xml.isLoaded);
 			Assert.Equal("<creodata/>", xml.xmlData);
 
-			XmlManager missing = new XmlManager();
-			EngineLoop.StartCoroutine(missing.PingServer("Missing.xml"));
+			// A failed download after it leaves nothing loaded, and the last file is written.
+			EngineLoop.StartCoroutine(xml.PingServer("Missing.xml"));
 			EngineLoop.Step(0f);
-			Assert.False(missing.isLoaded);
+			Assert.False(xml.isLoaded);
 
 			string cwd = Directory.GetCurrentDirectory();
 			Directory.CreateDirectory(Path.Combine(folder, "Resources", "XML"));
@@ -141,6 +141,7 @@ public class ShopAndServicesTests {
 			xml.WriteXmlToFile();
 			Directory.SetCurrentDirectory(cwd);
 			Assert.Equal("<creodata/>", File.ReadAllText(Path.Combine(folder, "Resources", "XML", XmlManager.CREO)));
+			Assert.False(File.Exists(Path.Combine(folder, "Resources", "XML", "Missing.xml")));
 		} finally {
 			Environment.SetEnvironmentVariable("GAME_DATA_SERVER", null);
 			server.Stop();
