@@ -257,16 +257,15 @@ public class SaveManager {
     }
 
     /// <summary>
-    /// If serialization throws, progress is replaced with a reset GameData so a save always has
-    /// valid JSON.
+    /// If serialization throws, the error is logged and null is returned: progress is kept, and
+    /// nothing is written over the saves.
     /// </summary>
     string GetJsonData() {
         try {
             return JsonConvert.SerializeObject(saveData);
-        } catch (System.Exception) {
-            saveData = new GameData();
-            saveData.ResetData();
-            return JsonConvert.SerializeObject(saveData);
+        } catch (System.Exception e) {
+            Debug.LogError("Save data failed to serialize: " + e);
+            return null;
         }
     }
 
@@ -290,6 +289,9 @@ public class SaveManager {
     }
 
     void LocalSave(string pJsonData) {
+        if (pJsonData == null) {
+            return;
+        }
         ES2.Save(pJsonData, PATH);
 
         // Attempt to save data to back up file
