@@ -302,9 +302,9 @@ public class GameEqUtil
             bonus *= .5f;
 
         // The hit chance per 1000 is 30 * (boss tenacity / target tenacity)^1.5 plus the level
-        // gap^1.25. With equal tenacity and equal level that is 30, or 3%. A boss 10 levels higher
-        // adds about 17.8.
-        return rand < 30 * (Math.Pow (bossTenacity, 1.5f) / Math.Pow(targetDefense, 1.5f)) + Math.Pow(defenseDiff, 1.25f);
+        // gap^1.25, times the bonus. With equal tenacity and equal level that is 30, or 3%. A boss
+        // 10 levels higher adds about 17.8.
+        return rand < bonus * (30 * (Math.Pow (bossTenacity, 1.5f) / Math.Pow(targetDefense, 1.5f)) + Math.Pow(defenseDiff, 1.25f));
     }
 
     internal static int CalcBossRank(int pCurrentStage)
@@ -673,10 +673,9 @@ public class GameEqUtil
         }
         else
         {
-            // Below full health, the restored amount is (current + heal) / total, rounded to a
-            // whole heart count. With 30 + 20 out of 100, the ratio 0.5 rounds to 0 under
-            // Math.Round's default to-even rounding.
-            pTarget.restoreHearts((int)Math.Round(((curHP + healAmt) / hp)));
+            // Below full health, the restored amount is (current + heal) / total of the heart
+            // count, rounded to whole hearts. With 30 + 20 out of 100 and 4 hearts, that is 2.
+            pTarget.restoreHearts((int)Math.Round(((curHP + healAmt) / hp) * pTarget.GetHeartCount()));
         }
         // The party's hearts are refreshed in both branches so the display follows the new health.
         PartyManager.GetInstance().updatePartyHearts();

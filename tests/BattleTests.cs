@@ -67,6 +67,13 @@ public class BattleTests {
 		EMove_ID_Helper.DoMove(EMove_ID.RECOVER, lead, GameTestHelper.Boss, Anim(PartyManager.GetInstance().creoPartyObjects[0]), Anim(BossManager.GetInstance().creoBoss));
 		Assert.Equal(lead.totalHP, lead.currentHP);
 		Assert.Equal(EBoons.REGEN, lead.boons[0].id);
+
+		// A heal short of full health restores the hearts of the share of health it reaches.
+		Creo strong = new Creo(ECreo_ID.EMBERKIT, 40, EAltColor.NONE, true);
+		strong.UpdateHP(-(strong.totalHP / 2 + 30));
+		strong.DamageCreo(strong.GetHeartCount() - 1);
+		EMove_ID_Helper.DoMove(EMove_ID.RECOVER, strong, GameTestHelper.Boss, Anim(PartyManager.GetInstance().creoPartyObjects[0]), Anim(BossManager.GetInstance().creoBoss));
+		Assert.Equal(1 + strong.GetHeartCount() / 2, strong.currentHearts);
 	}
 
 	private static void GiveExpFor(Creo pCreo, int pLevels) {
@@ -183,6 +190,20 @@ public class BattleTests {
 		float health = creo.GetStat(EStatType.HEALTH);
 		Assert.Equal((float)Math.Round(0.3f * Math.Pow(health, 0.1) * Math.Pow(10, 5) + 12 * Math.Pow(10, 4) + 5), GameEqUtil.BossHP(creo));
 		Assert.Equal((int)Math.Min(20, Math.Max(1, Math.Ceiling(20f * (2f * health * Math.Pow(10, 0.4f)) / 600 + 1))), GameEqUtil.CreoHearts(creo));
+	}
+
+	[Fact]
+	public void StageBossHitsMoreOftenAndAParalyzedBossLessOften() {
+		GameTestHelper.Start();
+		Creo lead = new Creo(ECreo_ID.EMBERKIT, 1, EAltColor.NONE, true);
+		// 89 levels above the lead: a hit chance of about 30%.
+		Creo boss = new Creo(ECreo_ID.EMBERKIT, 89, EAltColor.NONE, false);
+		Func<bool, int> hits = stageBoss => Enumerable.Range(0, 20000).Count(i => GameEqUtil.CanBossAttack(lead, boss, stageBoss));
+		int normal = hits(false);
+		Assert.InRange(normal, 5400, 6600);
+		Assert.True(hits(true) > normal * 1.05);
+		boss.AddCondition(EConditions.PARALYZED, Anim(BossManager.GetInstance().creoBoss).condAnim);
+		Assert.True(hits(false) < normal * 0.8);
 	}
 
 	[Fact]
