@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
@@ -55,11 +56,11 @@ public class ItemXmlParser{
 	/// </summary>
 	private ItemData parseItemUnit(XmlNode pUnit){
 		ItemData data = new ItemData();
-		data.cost = float.Parse(XMLUtil.GetAttribute(pUnit,COST,"0"));
+		data.cost = float.Parse(XMLUtil.GetAttribute(pUnit,COST,"0"), CultureInfo.InvariantCulture);
 		data.itemType = EItem_Type_Helper.ValueOf(XMLUtil.GetAttribute(pUnit,TYPE,"GENERAL"));
 		data.element = EElementsHelper.ValueOf(XMLUtil.GetAttribute(pUnit,ELEMENT,"NONE"));
 		data.effect = new string[]{XMLUtil.GetAttribute(pUnit,EFFECT_1,"NONE"), XMLUtil.GetAttribute(pUnit,EFFECT_2,"NONE")};
-		data.amount = new float[]{float.Parse(XMLUtil.GetAttribute(pUnit,AMOUNT_1,"0")), float.Parse(XMLUtil.GetAttribute(pUnit,AMOUNT_2,"0"))};
+		data.amount = new float[]{float.Parse(XMLUtil.GetAttribute(pUnit,AMOUNT_1,"0"), CultureInfo.InvariantCulture), float.Parse(XMLUtil.GetAttribute(pUnit,AMOUNT_2,"0"), CultureInfo.InvariantCulture)};
 		return data;
 	}
 }

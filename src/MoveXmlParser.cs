@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
@@ -54,7 +55,7 @@ public class MoveXmlParser{
 					continue;
 				}
 				string childId = XMLUtil.GetAttribute(aChild,ID);
-				float chance = float.Parse(XMLUtil.GetAttribute(aChild,CHANCE,"1"));
+				float chance = float.Parse(XMLUtil.GetAttribute(aChild,CHANCE,"1"), CultureInfo.InvariantCulture);
 				if(aChild.Name.Equals(CONDITION)){
 					conditions.Add(EConditions_Helper.ValueOf(childId));
 					conditionsChance.Add(chance);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
@@ -80,11 +81,11 @@ public class SkillXmlParser{
 		id = EPlayer_Skills_Helper.ValueOf(XMLUtil.GetAttribute(pUnit,ID));
 		cost = int.Parse(XMLUtil.GetAttribute(pUnit,COST,"0"));
 		effect = XMLUtil.GetAttribute(pUnit,EFFECT);
-		scale = float.Parse(XMLUtil.GetAttribute(pUnit,SCALE,"1"));
-		amount = float.Parse(XMLUtil.GetAttribute(pUnit,AMOUNT,"0"));
+		scale = float.Parse(XMLUtil.GetAttribute(pUnit,SCALE,"1"), CultureInfo.InvariantCulture);
+		amount = float.Parse(XMLUtil.GetAttribute(pUnit,AMOUNT,"0"), CultureInfo.InvariantCulture);
 		// Missing attributes default to cost 0, scale 1, amount 0, max level 10 and growth 1.
 		maxLvl = int.Parse(XMLUtil.GetAttribute(pUnit,MAX_LVL,"10"));
-		growth = float.Parse(XMLUtil.GetAttribute(pUnit,GROWTH,"1"));
+		growth = float.Parse(XMLUtil.GetAttribute(pUnit,GROWTH,"1"), CultureInfo.InvariantCulture);
 	}
 	
 	private void createSkill(){

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -22,12 +23,21 @@ public class StartTests {
 
 	[Fact]
 	public void SkillsParseFromTheShippedData() {
-		var skills = new SkillXmlParser().Parse().GetSkills();
-		Assert.Equal(EPlayer_Skills_Helper.GetValues().Length, skills.Count);
-		Assert.Equal(new[] { EPlayer_Skills.BULLSEYE }, skills[EPlayer_Skills.FORTUNE].prereqs);
-		Assert.Equal(2, skills[EPlayer_Skills.MASTER_EVOKER].prereqs.Count);
-		Assert.Empty(skills[EPlayer_Skills.EVOKER].prereqs);
-		Assert.Equal(0.05f, skills[EPlayer_Skills.BARGAINER].amount);
+		// The data reads the same on a device whose locale writes decimals with a comma.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			var skills = new SkillXmlParser().Parse().GetSkills();
+			Assert.Equal(EPlayer_Skills_Helper.GetValues().Length, skills.Count);
+			Assert.Equal(new[] { EPlayer_Skills.BULLSEYE }, skills[EPlayer_Skills.FORTUNE].prereqs);
+			Assert.Equal(2, skills[EPlayer_Skills.MASTER_EVOKER].prereqs.Count);
+			Assert.Empty(skills[EPlayer_Skills.EVOKER].prereqs);
+			Assert.Equal(0.05f, skills[EPlayer_Skills.BARGAINER].amount);
+			Assert.Equal(0.1f, new MoveXmlParser().Parse().GetMoves()[EMove_ID.BITE].conditionsChance[0]);
+			Assert.Equal(0.99f, new ItemXmlParser().Parse().GetShopItems()[EStore_Items.PRIME_GEMMA].cost);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
