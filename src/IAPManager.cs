@@ -24,6 +24,8 @@ public class IAPManager : IStoreListener
   private const int NOT_AVAILABLE = 1;
   private static IAPManager instance;
   private CrossPlatformValidator validator;
+  //The offerwall balance being spent, credited when the spend succeeds
+  private int offerwallSpend;
   //The store's entries bought with money, and the product of each
   private static readonly Dictionary<EStore_Items, string> storeProducts = new Dictionary<EStore_Items, string>
   {
@@ -71,10 +73,14 @@ public class IAPManager : IStoreListener
     TJPlacement.OnContentReady += OnContentReady;
     TJPlacement.OnContentShow += OnContentShow;
     TJPlacement.OnContentDismiss += OnContentDismiss;
+    TJPlacement.OnContentShow += onContentShow;
+    TJPlacement.OnContentDismiss += onContentDismiss;
     // The balance handler grants currency, so handlers must be attached before GetCurrencyBalance
     // is called.
     Tapjoy.OnGetCurrencyBalanceResponse += OnGetCurrencyBalanceResponse;
     Tapjoy.OnGetCurrencyBalanceResponseFailure += OnGetCurrencyBalanceResponseFailure;
+    Tapjoy.OnSpendCurrencyResponse += OnSpendCurrencyResponse;
+    Tapjoy.OnSpendCurrencyResponseFailure += OnSpendCurrencyResponseFailure;
     Tapjoy.GetCurrencyBalance();
   }
 
@@ -313,7 +319,7 @@ public class IAPManager : IStoreListener
   }
 
   /// <summary>
-  /// Lower-case name, so this is not one of the handlers attached in InitializeTapjoy.
+  /// Game sound pauses while the offerwall is shown.
   /// </summary>
   public void onContentShow(TJPlacement arg0)
   {
@@ -327,18 +333,28 @@ public class IAPManager : IStoreListener
   }
 
   /// <summary>
-  /// The whole Tapjoy balance is credited as PG and then spent, so if the spend fails, the next
-  /// balance request would credit the same amount again.
+  /// The whole Tapjoy balance is spent and credited as PG once the spend succeeds; balances that
+  /// arrive while a spend is pending are not spent again.
   /// </summary>
   public void OnGetCurrencyBalanceResponse(string currencyName, int balance)
   {
-    if (balance <= 0)
+    if (balance <= 0 || offerwallSpend > 0)
     {
       return;
     }
-    int amount = balance;
-    CurrencyManager.GetInstance().AddCurrency("PG", balance);
+    offerwallSpend = balance;
     Tapjoy.SpendCurrency(balance);
+  }
+
+  public void OnSpendCurrencyResponse(string currencyName, int balance)
+  {
+    CurrencyManager.GetInstance().AddCurrency("PG", offerwallSpend);
+    offerwallSpend = 0;
+  }
+
+  public void OnSpendCurrencyResponseFailure(string error)
+  {
+    offerwallSpend = 0;
   }
 
   public void OnGetCurrencyBalanceResponseFailure(string error)
@@ -374,11 +390,10 @@ public class IAPManager : IStoreListener
   /// </summary>
   public void ShowRewardedAd()
   {
-    //Analytics
-    AnalyticsManager.GetInstance().TrackAdWatch();
-    // Tracked before checking readiness, so an ad that never shows is still counted as watched.
     if (Advertisement.IsReady("rewardedVideo"))
     {
+      //Analytics
+      AnalyticsManager.GetInstance().TrackAdWatch();
       var options = new ShowOptions { resultCallback = HandleShowResult };
       Advertisement.Show("rewardedVideo", options);
       RewardManager.GetInstance().AdPanel.SetActive(true);

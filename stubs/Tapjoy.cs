@@ -1,6 +1,6 @@
 // Stand-in for the Tapjoy offerwall (ad service, plain): placements request content, become ready,
-// show and are dismissed through their events; the currency balance is always 0; spends and
-// tracked purchases are recorded.
+// show and are dismissed through their events; the currency balance is always 0, so spends are
+// refused; spends and tracked purchases are recorded.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -38,14 +38,18 @@ namespace TapjoyUnity {
 	public static class Tapjoy {
 		public static event Action<string, int> OnGetCurrencyBalanceResponse;
 		public static event Action<string> OnGetCurrencyBalanceResponseFailure;
+		public static event Action<string, int> OnSpendCurrencyResponse;
+		public static event Action<string> OnSpendCurrencyResponseFailure;
 		public static readonly List<string> records = new List<string>();
 
 		public static void GetCurrencyBalance() {
 			if (OnGetCurrencyBalanceResponse != null) OnGetCurrencyBalanceResponse("Gemma", 0);
 		}
 
+		/// <summary>The balance is 0, so a spend is refused.</summary>
 		public static void SpendCurrency(int pAmount) {
 			records.Add("spend " + pAmount);
+			if (OnSpendCurrencyResponseFailure != null) OnSpendCurrencyResponseFailure("Balance too low");
 		}
 
 		public static void TrackPurchase(string pProductId, string pCurrency, double pPrice, string pCampaign) {
