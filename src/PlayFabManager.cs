@@ -23,8 +23,8 @@ public class PlayFabManager
     public string skillDataURL;
     private static PlayFabManager instance;
     private string referralCode;
-    public List<PlayFab.ClientModels.CatalogItem> rewardCatalog;
-    public List<PlayFab.ClientModels.CatalogItem> referralCatalog;
+    public List<PlayFab.ClientModels.CatalogItem> rewardCatalog = new List<PlayFab.ClientModels.CatalogItem>();
+    public List<PlayFab.ClientModels.CatalogItem> referralCatalog = new List<PlayFab.ClientModels.CatalogItem>();
     private bool wasReferralBageFound = false;
     public string referralbadgeName = "referralBadge";
     const string CLOUD_CHECK_IN = "CheckIn";
@@ -239,7 +239,7 @@ public class PlayFabManager
                 PlayFabClientAPI.LoginWithCustomID(reRequest, (returnResult) =>
                 {
                     pOnComplete(aData);
-                }, null);
+                }, (returnError) => pOnComplete(aData));
             }, (PlayFabError error) =>
             {
                 
@@ -253,7 +253,7 @@ public class PlayFabManager
                 PlayFabClientAPI.LoginWithCustomID(reRequest, (returnResult) =>
                 {
                     pOnComplete(null);
-                }, null);
+                }, (returnError) => pOnComplete(null));
             });
         }, (PlayFabError error) =>
         {
@@ -267,7 +267,7 @@ public class PlayFabManager
             PlayFabClientAPI.LoginWithCustomID(reRequest, (returnResult) =>
             {
                 pOnComplete(null);
-            }, null);
+            }, (returnError) => pOnComplete(null));
            
         });
     }
@@ -397,6 +397,8 @@ public class PlayFabManager
         }, (error) =>
         {
             itemDataURL = "error";
+            if (DataLoaded())
+                pAction();
         });
 
         request.Key = "Data/MoveData.xml";
@@ -410,6 +412,8 @@ public class PlayFabManager
         }, (error) =>
         {
             moveDataURL = "error";
+            if (DataLoaded())
+                pAction();
         });
 
         request.Key = "Data/SkillData.xml";
@@ -423,6 +427,8 @@ public class PlayFabManager
         }, (error) =>
         {
             skillDataURL = "error";
+            if (DataLoaded())
+                pAction();
         });
 
         request.Key = "Data/CreoData.xml";
@@ -437,6 +443,8 @@ public class PlayFabManager
         }, (error) =>
         {
             creoDataURL = "error";
+            if (DataLoaded())
+                pAction();
         });
     }
 
@@ -458,15 +466,15 @@ public class PlayFabManager
             JObject json = JObject.Parse(result.FunctionResult.ToString());
             string data = json["result"].ToString();
             loggedItems = PlayFab.Json.SimpleJson.DeserializeObject<List<PlayFab.ClientModels.ItemInstance>>(data);
+            loggedItems.RemoveAll(x => !x.ItemId.Contains("REFERRAL"));
         }
 
         if (loggedItems != null && loggedItems.Count > 0)
         {
-            loggedItems.RemoveAll(x => !x.ItemId.Contains("REFERRAL"));
             int gemAward = AwardItems(referralCatalog, loggedItems);
             inventory.AddRange(loggedItems);
             SearchForReferralBadge(referralCode);
-            MessageManager.GetInstance().ShowMessage(string.Format(ScriptLocalization.Get("General/GemReward"), gemAward));
+            MessageManager.GetInstance().ShowMessage(gemAward < 0 ? ScriptLocalization.Get("General/GenericError") + 00.ToString() : string.Format(ScriptLocalization.Get("General/GemReward"), gemAward));
         }
         else
         {
@@ -507,6 +515,8 @@ public class PlayFabManager
             foreach (var info in err.ErrorDetails)
                 details += string.Format("{0} \n", info.ToString());
         }
+        Debug.LogError(message + details);
+        MessageManager.GetInstance().DismissWarning();
     }
     #region Award Items
     int AwardItems(List<CatalogItem> pCatalog, List<PlayFab.ClientModels.ItemInstance> pItems)

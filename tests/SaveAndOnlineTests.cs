@@ -128,6 +128,25 @@ public class SaveAndOnlineTests {
 		Assert.False(EngineLoop.Find("WarningPanel").activeSelf);
 		PlayFabManager.GetInstance().RedeemReferralCode("FRIEND1");
 		Assert.Equal(60, CurrencyManager.GetInstance().GetCurrency("PG"));
+
+		// Offline the request fails, and the wait notice goes.
+		GameTestHelper.Start();
+		PlayFabManager.GetInstance().RedeemReferralCode("FRIEND1");
+		Assert.False(EngineLoop.Find("WarningPanel").activeSelf);
+	}
+
+	[Fact]
+	public void ContentUrlsAnswerOnceAllFourHaveAnswered() {
+		GameTestHelper.Start(GameTestHelper.WriteSeed());
+		int answered = 0;
+		PlayFabManager.GetInstance().RetrieveData(() => answered++);
+		Assert.Equal(1, answered);
+		Assert.EndsWith("/Data/ItemData.xml", PlayFabManager.GetInstance().itemDataURL);
+		// Offline every request fails, and the caller still hears of it.
+		GameTestHelper.Start();
+		PlayFabManager.GetInstance().RetrieveData(() => answered++);
+		Assert.Equal(2, answered);
+		Assert.Equal("error", PlayFabManager.GetInstance().creoDataURL);
 	}
 
 	[Fact]
