@@ -116,9 +116,10 @@ public class StageManager : MonoBehaviour {
             SetIdleStageActive(true, GameConstants.OFFLINE_MODE);
         }
 
-        // The party tab unlocks only on the first sub stage. stageCount > 0 requires at least one
-        // stage indicator to exist already. Otherwise the text shows the sub stages left, for
-        // example 8 - 3 + 1 = 6.
+        // The stage markers are made first: the party tab unlocks only on the first sub stage,
+        // and stageCount > 0 requires at least one stage indicator to exist already. Otherwise the
+        // text shows the sub stages left, for example 8 - 3 + 1 = 6.
+        LoadStageIndicators();
         if (currentSubStage == 1 && stageCount > 0) {
             if (GameConstants.TUTORIALS_ON)
             {
@@ -131,8 +132,6 @@ public class StageManager : MonoBehaviour {
             displayPartyLockPanel(true);
             PartyLockText.text = string.Format(ScriptLocalization.Get("General/PartyTabUnlockStatus"), GetSubStageCount() - currentSubStage + 1);
         }
-
-        LoadStageIndicators();  
     }
 
     public int GetSubStageCount() {
@@ -613,9 +612,10 @@ public class StageManager : MonoBehaviour {
         // background sprites.
         getSpriteRenderer();
 
-        // Any failure while reading the save falls back to a new game at stage 0, sub stage 1;
-        // UpdateStage is skipped then, so the background stays as set in the scene.
-        GameData data;
+        // A save that can't be read falls back to a new game at stage 0, sub stage 1; the
+        // background then stays as set in the scene. A failure after the save was read is logged
+        // and keeps the saved stage, so a later save doesn't overwrite the progress.
+        GameData data = null;
         try {
             data = SaveManager.GetInstance().GetData();
             currentStage = data.currentStage;
@@ -623,9 +623,12 @@ public class StageManager : MonoBehaviour {
             currentSubStage = data.currentSubStage;
             UpdateStage();
         }
-        catch (Exception) {
-            currentStage = 0;
-            currentSubStage = 1;
+        catch (Exception e) {
+            Debug.LogError("Stage not restored from the save: " + e);
+            if (data == null) {
+                currentStage = 0;
+                currentSubStage = 1;
+            }
         }
 
         stageStatus.GetComponent<NotificationText>().MonsterCount.GetComponent<Text>().text = currentSubStage + "/" + GetSubStageCount();
