@@ -24,7 +24,7 @@ public class XmlManager {
 
     /// <summary>
     /// Coroutine: isLoaded is cleared at the start and set only when the request succeeds; on
-    /// error xmlData and the file name keep the last loaded file's.
+    /// error it is logged, and xmlData and the file name keep the last loaded file's.
     /// </summary>
     public IEnumerator PingServer(string pFileName) {
         isLoaded = false;
@@ -36,6 +36,10 @@ public class XmlManager {
             xmlData = Encoding.UTF8.GetString(www.bytes);
             isLoaded = true;
         }
+        else {
+            Debug.LogError("Could not download " + pFileName + ": " + www.error);
+        }
+        www.Dispose();
     }
 
     public void WriteXmlToFile(string pFileName) {

@@ -513,7 +513,7 @@ namespace UnityEngine {
 	/// http://127.0.0.1:8000) takes the place of the scheme and host of the URL; without it the
 	/// request fails.
 	/// </summary>
-	public class WWW {
+	public class WWW : IDisposable {
 		private static readonly HttpClient client = new HttpClient();
 		public string url { get; private set; }
 		public string error { get; private set; }
@@ -534,6 +534,10 @@ namespace UnityEngine {
 			} catch (Exception e) {
 				error = e.Message;
 			}
+		}
+
+		public void Dispose() {
+			bytes = null;
 		}
 	}
 
