@@ -116,6 +116,8 @@ public class PlayFabManager
         {
         }, (PlayFabError error) =>
         {
+            if (error != null)
+                Debug.LogError("Problem linking Google to playfab " + error.ErrorMessage);
         });
 
         PlayFab.ClientModels.UpdateUserTitleDisplayNameRequest uRequest = new UpdateUserTitleDisplayNameRequest();
@@ -124,6 +126,8 @@ public class PlayFabManager
         {
         }, (PlayFabError error) =>
         {
+            if (error != null)
+                Debug.LogError("Problem updating the playfab display name " + error.ErrorMessage);
         });
     }
 
