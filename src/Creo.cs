@@ -279,7 +279,7 @@ public class Creo {
 		float npcModifier = ENPC_Type_Helper.StatBoost(npc);
 
 		switch(pStat) {
-		case 1:
+		case EStatType.POWER:
 			if(GameEqUtil.CheckConditionArray(this.conditions, EConditions.CHILLED)) {
 				conditionModifier *= GameEqUtil.ConditionEffectStats(EConditions.CHILLED, this);
 			}
@@ -294,7 +294,7 @@ public class Creo {
 				boonModifier *= GameEqUtil.BoonEffectBoost(EBoons.SUPER_POWER, this);
 			}
 			break;
-		case 2:
+		case EStatType.MAGIC:
 			if(GameEqUtil.CheckConditionArray(this.conditions, EConditions.FRIGHTENED)) {
 				conditionModifier *= GameEqUtil.ConditionEffectStats(EConditions.FRIGHTENED, this);
 			}
@@ -306,7 +306,7 @@ public class Creo {
 				boonModifier *= GameEqUtil.BoonEffectBoost(EBoons.SUPER_POWER, this);
 			}
 			break;
-		case 4:
+		case EStatType.DEFENSE:
 			if(GameEqUtil.CheckConditionArray(this.conditions, EConditions.PARALYZED)) {
 				conditionModifier *= GameEqUtil.ConditionEffectStats(EConditions.PARALYZED, this);
 			}
@@ -324,7 +324,7 @@ public class Creo {
 				boonModifier *= GameEqUtil.BoonEffectBoost(EBoons.HARDENED_SHELL, this);
 			}
 			break;
-		case 3:
+		case EStatType.TENACITY:
 			if(GameEqUtil.CheckConditionArray(this.conditions, EConditions.PARALYZED)) {
 				conditionModifier *= GameEqUtil.ConditionEffectStats(EConditions.PARALYZED, this);
 			}

@@ -1075,47 +1075,47 @@ public class GameEqUtil
                 case ECreo_Traits.RELENTLESS:
                     // The first-tier stat traits give 0.5% per level; the later ones give 0.05%
                     // per level. Only the first matching trait in the list counts.
-                    if (pStatType == (int)EStatType.POWER)
+                    if (pStatType == EStatType.POWER)
                         return 1f + 0.005f * pCreo.level;
                     break;
                 case ECreo_Traits.RESOLUTE:
-                    if (pStatType == (int)EStatType.DEFENSE)
+                    if (pStatType == EStatType.DEFENSE)
                         return 1f + 0.005f * pCreo.level;
                     break;
                 case ECreo_Traits.REFINED:
-                    if (pStatType == (int)EStatType.MAGIC)
+                    if (pStatType == EStatType.MAGIC)
                         return 1f + 0.005f * pCreo.level;
                     break;
                 case ECreo_Traits.REPRISAL:
-                    if (pStatType == (int)EStatType.TENACITY)
+                    if (pStatType == EStatType.TENACITY)
                         return 1f + 0.005f * pCreo.level;
                     break;
                 case ECreo_Traits.JUICED:
-                    if (pStatType == (int)EStatType.TENACITY)
+                    if (pStatType == EStatType.TENACITY)
                         return 1f + 0.0005f * pCreo.level;
                     break;
                 case ECreo_Traits.BRUTE:
-                    if (pStatType == (int)EStatType.POWER)
+                    if (pStatType == EStatType.POWER)
                         return 1f + 0.0005f * pCreo.level;
                     break;
                 case ECreo_Traits.STURDY:
-                    if (pStatType == (int)EStatType.DEFENSE)
+                    if (pStatType == EStatType.DEFENSE)
                         return 1f + 0.0005f * pCreo.level;
                     break;
                 case ECreo_Traits.ARCANE:
-                    if (pStatType == (int)EStatType.MAGIC)
+                    if (pStatType == EStatType.MAGIC)
                         return 1f + 0.0005f * pCreo.level;
                     break;
                 case ECreo_Traits.GOGGLES:
-                    if (pStatType == (int)EStatType.TENACITY || pStatType == (int)EStatType.POWER)
+                    if (pStatType == EStatType.TENACITY || pStatType == EStatType.POWER)
                         return 1f + 0.0005f * pCreo.level;
                     break;
                 case ECreo_Traits.SWARM:
-                    if (pStatType == (int)EStatType.TENACITY || pStatType == (int)EStatType.HEALTH)
+                    if (pStatType == EStatType.TENACITY || pStatType == EStatType.HEALTH)
                         return 1f + 0.0005f * pCreo.level;
                     break;
                 case ECreo_Traits.LIFE:
-                    if (pStatType == (int)EStatType.HEALTH)
+                    if (pStatType == EStatType.HEALTH)
                         return 1f + 0.0005f * pCreo.level;
                     break;
             }
