@@ -66,30 +66,30 @@ public class EvolutionManager
   }
   public ECreo_ID GetEvolutionCreo(Creo pCreo, EEvolution_Type pType)
   {
-    ECreo_ID pEvolve = ECreo_ID.NONE;
+    ECreo_ID evolution = ECreo_ID.NONE;
     switch (pType)
     {
       case EEvolution_Type.LEVEL:
         // Takes the first listed level that is at or below the creo's level, so key order decides
         // which evolution wins when several qualify.
-        foreach (int pLvl in pCreo.GetData().EvolutionList.Keys)
+        foreach (int level in pCreo.GetData().EvolutionList.Keys)
         {
-          if (pLvl <= pCreo.level)
+          if (level <= pCreo.level)
           {
-            pEvolve = pCreo.GetData().EvolutionList[pLvl];
+            evolution = pCreo.GetData().EvolutionList[level];
             break;
           }
         }
       break;
       case EEvolution_Type.ELEMENT:
-        EElements pEle = pCreo.GetHighestElementBias();
+        EElements element = pCreo.GetHighestElementBias();
         // The indexer throws if the element is absent, so CanEvolveByElement must pass first.
-        pEvolve = pCreo.GetData().evolutionEleList[pEle];
+        evolution = pCreo.GetData().evolutionEleList[element];
       break;
       default:
         break;
     }
-    return pEvolve;
+    return evolution;
   }
   /// <summary>
   /// The order matters: evolve the data, keep any custom name, save, refresh frames, start the
@@ -104,7 +104,7 @@ public class EvolutionManager
       pCreo.SetName(WordUtil.IDName(pEvo.ToString(), true, true));
     }
     SaveManager.GetInstance().AddCreoData(pCreo.id, true);
-    GameObject pCreoPartyObject = PartyManager.GetInstance().creoPartyObjects[pPosition];
+    GameObject creoPartyObject = PartyManager.GetInstance().creoPartyObjects[pPosition];
 
     pCreo.UpdateFrames();
     EvolutionAnimation(pPosition);
@@ -113,7 +113,7 @@ public class EvolutionManager
     if (pCreo.HasFainted())
     {
       pCreo.Faint(false);
-      pCreoPartyObject.GetComponent<CreoManager>().ReviveCreo();
+      creoPartyObject.GetComponent<CreoManager>().ReviveCreo();
     }
   }
   public void EvolutionAnimation(int pPosition)

@@ -863,12 +863,12 @@ public class GameEqUtil
 
     internal static float ElementalMoveDmgBoost(Creo pCreo, EMove_ID pMoveID)
     {
-        List<ECreo_Traits> pTraits = pCreo.GetEnabledTraits ();
+        List<ECreo_Traits> traits = pCreo.GetEnabledTraits ();
         EElements elem = EElements.NONE;
         // When several element traits are enabled, the last one in the list decides the element.
-        for (int i = 0; i < pTraits.Count; ++i)
+        for (int i = 0; i < traits.Count; ++i)
         {
-            switch (pTraits[i])
+            switch (traits[i])
             {
                 case ECreo_Traits.VOLCANIC_SKIN:
                     elem = EElements.FIRE;
@@ -901,13 +901,13 @@ public class GameEqUtil
     }
     internal static float TapDmgBoost(Creo pCreo, Creo pBoss)
     {
-        List<ECreo_Traits> pTraits = pCreo.GetEnabledTraits ();
+        List<ECreo_Traits> traits = pCreo.GetEnabledTraits ();
         // The first trait whose condition holds returns the level bonus. Traits after it are not
         // checked.
         float boost = 1f + 0.01f * pCreo.level;
-        for (int i = 0; i < pTraits.Count; ++i)
+        for (int i = 0; i < traits.Count; ++i)
         {
-            switch (pTraits[i])
+            switch (traits[i])
             {
                 case ECreo_Traits.SCALE_SKIN:
                     if (GameEqUtil.CheckConditionArray(pBoss.conditions, EConditions.BLEEDING) || GameEqUtil.CheckConditionArray(pBoss.conditions, EConditions.BADLY_BLEEDING))
@@ -944,10 +944,10 @@ public class GameEqUtil
     }
     internal static float BoonCondDurationBoost(Creo pTraitCreo, Creo pTarget, bool pCond)
     {
-        List<ECreo_Traits> pTraits = pTraitCreo.GetEnabledTraits();
-        for (int i = 0; i < pTraits.Count; ++i)
+        List<ECreo_Traits> traits = pTraitCreo.GetEnabledTraits();
+        for (int i = 0; i < traits.Count; ++i)
         {
-            switch (pTraits[i])
+            switch (traits[i])
             {
                 case ECreo_Traits.HIGH_METABOLISM:
                     // A condition is passed as true and a boon as false. The scaling uses the
@@ -972,10 +972,10 @@ public class GameEqUtil
         return 1f;
     }
     internal static float CaptureBoost(Creo pCreo) {
-        List<ECreo_Traits> pTraits = pCreo.GetEnabledTraits();
-        for (int i = 0; i < pTraits.Count; ++i)
+        List<ECreo_Traits> traits = pCreo.GetEnabledTraits();
+        for (int i = 0; i < traits.Count; ++i)
         {
-            switch (pTraits[i])
+            switch (traits[i])
             {
                 case ECreo_Traits.ATTRACT:
                     // Attract gives 0.05% per level, so level 100 gives 1.05.
@@ -986,10 +986,10 @@ public class GameEqUtil
     }
     internal static float MoveRechargeBoost(Creo pCreo, int pMoveType)
     {
-        List<ECreo_Traits> pTraits = pCreo.GetEnabledTraits();
-        for (int i = 0; i < pTraits.Count; ++i)
+        List<ECreo_Traits> traits = pCreo.GetEnabledTraits();
+        for (int i = 0; i < traits.Count; ++i)
         {
-            switch (pTraits[i])
+            switch (traits[i])
             {
                 case ECreo_Traits.DELUGE:
                     // Move types 0, 1 and 2 are each shortened by one trait, 1% per level.
@@ -1017,10 +1017,10 @@ public class GameEqUtil
     }
     internal static float MiscDmgBoost(Creo pCreo)
     {
-        List<ECreo_Traits> pTraits = pCreo.GetEnabledTraits();
-        for (int i = 0; i < pTraits.Count; ++i)
+        List<ECreo_Traits> traits = pCreo.GetEnabledTraits();
+        for (int i = 0; i < traits.Count; ++i)
         {
-            switch (pTraits[i])
+            switch (traits[i])
             {
                 case ECreo_Traits.AFTER_SHOCK:
                     // Aftershock returns a flat amount equal to the level, not a multiplier, and 0
@@ -1032,10 +1032,10 @@ public class GameEqUtil
     }
     internal static bool FaintResistanceBoost(Creo pCreo)
     {
-        List<ECreo_Traits> pTraits = pCreo.GetEnabledTraits();
-        for (int i = 0; i < pTraits.Count; ++i)
+        List<ECreo_Traits> traits = pCreo.GetEnabledTraits();
+        for (int i = 0; i < traits.Count; ++i)
         {
-            switch (pTraits[i])
+            switch (traits[i])
             {
                 case ECreo_Traits.RESPITE:
                     // Respite has a chance of level out of 10000 to resist fainting, so level 50
@@ -1049,10 +1049,10 @@ public class GameEqUtil
     }
     internal static float DmgReductionBoost(Creo pCreo, Creo pOpponent)
     {
-        List<ECreo_Traits> pTraits = pCreo.GetEnabledTraits();
-        for (int i = 0; i < pTraits.Count; ++i)
+        List<ECreo_Traits> traits = pCreo.GetEnabledTraits();
+        for (int i = 0; i < traits.Count; ++i)
         {
-            switch (pTraits[i])
+            switch (traits[i])
             {
                 case ECreo_Traits.HARMONIZE:
                     // Both creos need at least two element entries. A shared element cuts damage
@@ -1067,10 +1067,10 @@ public class GameEqUtil
 
     internal static float StatBoost(Creo pCreo, int pStatType)
     {
-        List<ECreo_Traits> pTraits = pCreo.GetEnabledTraits();
-        for (int i = 0; i < pTraits.Count; ++i)
+        List<ECreo_Traits> traits = pCreo.GetEnabledTraits();
+        for (int i = 0; i < traits.Count; ++i)
         {
-            switch (pTraits[i])
+            switch (traits[i])
             {
                 case ECreo_Traits.RELENTLESS:
                     // The first-tier stat traits give 0.5% per level; the later ones give 0.05%
@@ -1125,12 +1125,12 @@ public class GameEqUtil
 
     internal static bool TapEffectBoost(Creo pCreo, Creo pTargetCreo, GameObject pCreoObject)
     {
-        List<ECreo_Traits> pTraits = pCreo.GetEnabledTraits();
-        CreoAnimManager pManager = pCreoObject.GetComponent<CreoAnimManager>();
+        List<ECreo_Traits> traits = pCreo.GetEnabledTraits();
+        CreoAnimManager animManager = pCreoObject.GetComponent<CreoAnimManager>();
         float chanceScalar = 5.0f;
-        for (int i = 0; i < pTraits.Count; ++i)
+        for (int i = 0; i < traits.Count; ++i)
         {
-            switch (pTraits[i])
+            switch (traits[i])
             {
                 case ECreo_Traits.SMOKE_SCREEN:
                     // Each trait has a chance of 5 * level out of 10,000,000, so level 100 gives
@@ -1138,84 +1138,84 @@ public class GameEqUtil
                     // it procs, so later tap traits are never rolled.
                     if (GameManager.random.Next(10000000) < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.BLINDED, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.BLINDED, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.HEATWAVE:
                     if (GameManager.random.Next(10000000) < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.BURNED, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.BURNED, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.CALTROPS:
                     if (GameManager.random.Next(10000000) < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.BLEEDING, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.BLEEDING, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.FREEZER:
                     if (GameManager.random.Next(10000000) < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.CHILLED, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.CHILLED, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.REND:
                     if (GameManager.random.Next(10000000) < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.VULNERABLE, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.VULNERABLE, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.CLAMOR:
                     if (GameManager.random.Next(10000000) < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.FRIGHTENED, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.FRIGHTENED, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.DISTRACT:
                     if (GameManager.random.Next(10000000) < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.CONFUSED, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.CONFUSED, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.STUPEFY:
                     if (GameManager.random.Next(10000000) < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.PARALYZED, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.PARALYZED, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.DETER:
                     if (GameManager.random.Next(10000000) < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddBoon(EBoons.SHELL, pManager.boonAnim);
+                        pTargetCreo.AddBoon(EBoons.SHELL, animManager.boonAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.POTENTIAL:
                     if (GameManager.random.Next(10000000) < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddBoon(EBoons.POWER, pManager.boonAnim);
+                        pTargetCreo.AddBoon(EBoons.POWER, animManager.boonAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.ACUTE:
                     if (GameManager.random.Next(10000000) < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddBoon(EBoons.AGILITY, pManager.boonAnim);
+                        pTargetCreo.AddBoon(EBoons.AGILITY, animManager.boonAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.CORE:
                     if (GameManager.random.Next(10000000) < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddBoon(EBoons.FOCUS, pManager.boonAnim);
+                        pTargetCreo.AddBoon(EBoons.FOCUS, animManager.boonAnim);
                         return true;
                     }
                     return false;
@@ -1225,12 +1225,12 @@ public class GameEqUtil
     }
     internal static bool MoveEffectBoost(Creo pCreo, Creo pTargetCreo, GameObject pCreoObject)
     {
-        List<ECreo_Traits> pTraits = pCreo.GetEnabledTraits();
-        CreoAnimManager pManager = pCreoObject.GetComponent<CreoAnimManager>();
+        List<ECreo_Traits> traits = pCreo.GetEnabledTraits();
+        CreoAnimManager animManager = pCreoObject.GetComponent<CreoAnimManager>();
         float chanceScalar = 0.0001f;
-        for (int i = 0; i < pTraits.Count; ++i)
+        for (int i = 0; i < traits.Count; ++i)
         {
-            switch (pTraits[i])
+            switch (traits[i])
             {
                 case ECreo_Traits.TOXIC:
                     // The draw is scaled to the 0 to 100 range, against 0.0001 * level, so level
@@ -1238,98 +1238,98 @@ public class GameEqUtil
                     // the check.
                     if (GameManager.random.NextDouble()*100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.POISONED, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.POISONED, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.WISP:
                     if (GameManager.random.NextDouble() * 100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.BURNED, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.BURNED, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.LETHARGY:
                     if (GameManager.random.NextDouble() * 100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.SLEEP, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.SLEEP, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.SHARPENING:
                     if (GameManager.random.NextDouble() * 100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.BLEEDING, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.BLEEDING, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.FROSTY:
                     if (GameManager.random.NextDouble() * 100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.CHILLED, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.CHILLED, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.SHOCKER:
                     if (GameManager.random.NextDouble() * 100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.PARALYZED, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.PARALYZED, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.SMOKE:
                     if (GameManager.random.NextDouble() * 100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.BLINDED, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.BLINDED, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.SHATTER:
                     if (GameManager.random.NextDouble() * 100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.VULNERABLE, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.VULNERABLE, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.SHRIEK:
                     if (GameManager.random.NextDouble() * 100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddCondition(EConditions.FRIGHTENED, pManager.condAnim);
+                        pTargetCreo.AddCondition(EConditions.FRIGHTENED, animManager.condAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.HONE:
                     if (GameManager.random.NextDouble() * 100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddBoon(EBoons.FOCUS, pManager.boonAnim);
+                        pTargetCreo.AddBoon(EBoons.FOCUS, animManager.boonAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.AGILE:
                     if (GameManager.random.NextDouble() * 100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddBoon(EBoons.AGILITY, pManager.boonAnim);
+                        pTargetCreo.AddBoon(EBoons.AGILITY, animManager.boonAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.TRAINED:
                     if (GameManager.random.NextDouble() * 100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddBoon(EBoons.POWER, pManager.boonAnim);
+                        pTargetCreo.AddBoon(EBoons.POWER, animManager.boonAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.PROTECT:
                     if (GameManager.random.NextDouble() * 100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddBoon(EBoons.SHELL, pManager.boonAnim);
+                        pTargetCreo.AddBoon(EBoons.SHELL, animManager.boonAnim);
                         return true;
                     }
                     return false;
                 case ECreo_Traits.RECOUP:
                     if (GameManager.random.NextDouble() * 100 < chanceScalar * pCreo.level)
                     {
-                        pTargetCreo.AddBoon(EBoons.REGEN, pManager.boonAnim);
+                        pTargetCreo.AddBoon(EBoons.REGEN, animManager.boonAnim);
                         return true;
                     }
                     return false;
@@ -1351,8 +1351,8 @@ public class GameEqUtil
     }
     public static float RewardNPCAmount()
     {
-        Creo pCreo = BossManager.GetInstance().GetCurrentStageBoss();
-        return GameEqUtil.ExpCalc(pCreo, 1);
+        Creo stageBoss = BossManager.GetInstance().GetCurrentStageBoss();
+        return GameEqUtil.ExpCalc(stageBoss, 1);
     }
     public static float RewardNpcPgAmount()
     {
