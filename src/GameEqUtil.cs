@@ -93,10 +93,10 @@ public class GameEqUtil
         return (int)(14 * pCreo.level - pCreo.GetStat(EStatType.TENACITY) - pCreo.GetStat(EStatType.HEALTH) + 5);
     }
     public static ERarity CreoSummonRarity(bool pRare) {
-        float rareCutom = 0.05f;
-        float uncommonCutom = 0.25f;
-        float commomCutom = 0.6f;
-        float ascendentCutom = 0.0001f;
+        float rareCutoff = 0.05f;
+        float uncommonCutoff = 0.25f;
+        float commonCutoff = 0.6f;
+        float ascendentCutoff = 0.0001f;
         
         // A rare summon halves the roll range, which doubles every band's share and leaves no room
         // for COMMON. Bands on the normal range: below 0.0001 PRIME (0.01%), up to 0.05 ASCENDENT
@@ -104,23 +104,23 @@ public class GameEqUtil
         // (40%).
         float rareRand = UnityEngine.Random.Range(0.0f, pRare ? 0.5f : 1.0f);
         
-        if (rareRand < ascendentCutom) return ERarity.PRIME;
-        else if (rareRand >= ascendentCutom && rareRand < rareCutom) return ERarity.ASCENDENT;
-        else if (rareRand >= rareCutom && rareRand < uncommonCutom) return ERarity.RARE;
-        else if (rareRand >= uncommonCutom && rareRand < commomCutom) return ERarity.UNCOMMON;
+        if (rareRand < ascendentCutoff) return ERarity.PRIME;
+        else if (rareRand >= ascendentCutoff && rareRand < rareCutoff) return ERarity.ASCENDENT;
+        else if (rareRand >= rareCutoff && rareRand < uncommonCutoff) return ERarity.RARE;
+        else if (rareRand >= uncommonCutoff && rareRand < commonCutoff) return ERarity.UNCOMMON;
         else return ERarity.COMMON;
     }
     public static ECreo_ID CreoSummon(bool pRare) {
         ERarity rarity = GameEqUtil.CreoSummonRarity(pRare);
         
-        bool boo = false;
+        bool found = false;
         ECreo_ID[] creo = ECreo_ID_Helper.GetValues();
         int j = 0;
         // This rerolls random creo IDs until one has the rolled rarity, so every rarity that
         // CreoSummonRarity can return must belong to at least one creo in creoData.
-        while (!boo) {
+        while (!found) {
             j = UnityEngine.Random.Range(0, creo.Length - 1);
-            if (GameManager.GetInstance().creoData[creo[j]].rarity.Equals(rarity)) boo = true;
+            if (GameManager.GetInstance().creoData[creo[j]].rarity.Equals(rarity)) found = true;
         }
         return creo[j];
     }
@@ -315,27 +315,27 @@ public class GameEqUtil
         // 1111, 111, 11, 1 and 0. The odds are rank 1 20%, rank 2 22%, rank 3 30%, rank 4 20%,
         // rank 5 about 6.89%, rank 6 1%, rank 7 0.1%, rank 8 0.01%, rank 9 0.001%, and rank 10
         // only when the draw is 0.
-        int rank10PercChance = (int)(probability - (probability * 0.2));
-        int rank9PercChance = (int)(rank10PercChance - (probability * 0.22));
-        int rank8PercChance = (int)(rank9PercChance - (probability * 0.3));
-        int rank7PercChance = (int)(rank8PercChance - (probability * 0.2));
-        int rank6PercChance = (int)(rank7PercChance - (probability * 0.068889));
-        int rank5PercChance = (int)(rank6PercChance - (probability * 0.01));
-        int rank4PercChance = (int)(rank5PercChance - (probability * 0.001));
-        int rank3PercChance = (int)(rank4PercChance - (probability * 0.0001));
-        int rank2PercChance = (int)(rank3PercChance - (probability * 0.00001));
-        int rank1PercChance = (int)(rank2PercChance - (probability * 0.000001));
+        int rank1Cutoff = (int)(probability - (probability * 0.2));
+        int rank2Cutoff = (int)(rank1Cutoff - (probability * 0.22));
+        int rank3Cutoff = (int)(rank2Cutoff - (probability * 0.3));
+        int rank4Cutoff = (int)(rank3Cutoff - (probability * 0.2));
+        int rank5Cutoff = (int)(rank4Cutoff - (probability * 0.068889));
+        int rank6Cutoff = (int)(rank5Cutoff - (probability * 0.01));
+        int rank7Cutoff = (int)(rank6Cutoff - (probability * 0.001));
+        int rank8Cutoff = (int)(rank7Cutoff - (probability * 0.0001));
+        int rank9Cutoff = (int)(rank8Cutoff - (probability * 0.00001));
+        int rank10Cutoff = (int)(rank9Cutoff - (probability * 0.000001));
         
-        if (value >= rank10PercChance) return 1;
-        else if (value >= rank9PercChance) return 2;
-        else if (value >= rank8PercChance) return 3;
-        else if (value >= rank7PercChance) return 4;
-        else if (value >= rank6PercChance) return 5;
-        else if (value >= rank5PercChance) return 6;
-        else if (value >= rank4PercChance) return 7;
-        else if (value >= rank3PercChance) return 8;
-        else if (value >= rank2PercChance) return 9;
-        else if (value >= rank1PercChance) return 10;
+        if (value >= rank1Cutoff) return 1;
+        else if (value >= rank2Cutoff) return 2;
+        else if (value >= rank3Cutoff) return 3;
+        else if (value >= rank4Cutoff) return 4;
+        else if (value >= rank5Cutoff) return 5;
+        else if (value >= rank6Cutoff) return 6;
+        else if (value >= rank7Cutoff) return 7;
+        else if (value >= rank8Cutoff) return 8;
+        else if (value >= rank9Cutoff) return 9;
+        else if (value >= rank10Cutoff) return 10;
         
         return GameManager.random.Next(1, 10);
     }

@@ -220,7 +220,7 @@ public class PlayFabManager
                 }
 
 
-                int[] aData = new int[2] { 0, creoList.Count };
+                int[] importCounts = new int[2] { 0, creoList.Count };
                 for (int i = 0; i < creoList.Count; i++)
                 {
                     creoList[i].level = 1;
@@ -228,8 +228,8 @@ public class PlayFabManager
 
                     if (StorageGlobalManager.GetInstance().AddToStorage(creoList[i]))
                     {
-                        aData[0]++;
-                        aData[1]--;
+                        importCounts[0]++;
+                        importCounts[1]--;
                     }
                 }
 
@@ -242,8 +242,8 @@ public class PlayFabManager
 
                 PlayFabClientAPI.LoginWithCustomID(reRequest, (returnResult) =>
                 {
-                    pOnComplete(aData);
-                }, (returnError) => pOnComplete(aData));
+                    pOnComplete(importCounts);
+                }, (returnError) => pOnComplete(importCounts));
             }, (PlayFabError error) =>
             {
                 

@@ -99,12 +99,12 @@ public class SaveManager {
                     // Keys "0" to "9" are the chunks written by CloudSave; the index places them
                     // back in order whatever order the dictionary returns. A numeric key of 10 or
                     // more would throw and be reported as a failed load.
-                    string[] list2 = new string[10];
+                    string[] chunks = new string[10];
 
-                    int temp;
+                    int chunkIndex;
                     foreach (KeyValuePair<string, UserDataRecord> kvp in result.Data) {
-                        if(Int32.TryParse(kvp.Key, out temp)) {
-                            list2[temp] = kvp.Value.Value;
+                        if(Int32.TryParse(kvp.Key, out chunkIndex)) {
+                            chunks[chunkIndex] = kvp.Value.Value;
                         }                        
                     }
 
@@ -112,8 +112,8 @@ public class SaveManager {
 
                     // A missing chunk is null and concatenates as nothing, so a partial set yields
                     // truncated JSON that fails to parse.
-                    for (int i = 0; i < list2.Length; i++) {
-                        jsondata += list2[i];
+                    for (int i = 0; i < chunks.Length; i++) {
+                        jsondata += chunks[i];
                     }
 
                     

@@ -10,7 +10,7 @@ public class SkillXmlParser{
 	//Root
 	private const bool DEBUG = true;
 	private const string ROOT = "XML/SkillData";
-	private const string LINK_UNIT = "skillunit";
+	private const string SKILL_UNIT = "skillunit";
 	private const string PREREQUSITE = "prereq";
 	
 	//Attributes
@@ -54,7 +54,7 @@ public class SkillXmlParser{
 		TextAsset xmlContent = (TextAsset)Resources.Load (ROOT);
 		xmlDoc.LoadXml(xmlContent.text);
 				
-		XmlNodeList skilllist = xmlDoc.GetElementsByTagName(LINK_UNIT);
+		XmlNodeList skilllist = xmlDoc.GetElementsByTagName(SKILL_UNIT);
 		foreach(XmlNode aSkillUnit in skilllist){
 			// Fills the id, cost and effect fields that createSkill reads next, so it must run
 			// before createSkill.

@@ -225,32 +225,32 @@ public class StageManager : MonoBehaviour {
      */
     void tutorials()
     {
-        int stage = currentSubStage;
+        int subStage = currentSubStage;
 
 		// Each tutorial fires only once, on an exact stage and sub stage, for a player who has
 		// never prestiged and is online. Any running tutorial is stopped first so two never
 		// overlap.
-		if (currentStage == 0 && stage == 2 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 0 && subStage == 2 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             HardCodeLab.TutorialMaster.tutorial.Stop();
             TutorialManager.GetInstance().StartTutorial(6);
             TutorialManager.GetInstance().HighlightGameObject();
 		}
 
-		if (currentStage == 0 && stage == 3 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 0 && subStage == 3 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             HardCodeLab.TutorialMaster.tutorial.Stop();
             TutorialManager.GetInstance().StartTutorial(1);
 		}
 
-		if (currentStage == 0 && stage == 4 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 0 && subStage == 4 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             HardCodeLab.TutorialMaster.tutorial.Stop();
             TutorialManager.GetInstance().StartTutorial(2);
             TutorialManager.GetInstance().HighlightGameObject();
 		}
 
-		if (currentStage == 0 && stage == 7 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 0 && subStage == 7 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             HardCodeLab.TutorialMaster.tutorial.Stop();
             // The capture tutorial sets the capture flag and grants one LINK item before it
@@ -260,27 +260,27 @@ public class StageManager : MonoBehaviour {
             TutorialManager.GetInstance().StartTutorial(4);
 		}
 
-		if (currentStage == 0 && stage == 9 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 0 && subStage == 9 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             HardCodeLab.TutorialMaster.tutorial.Stop();
             TutorialManager.GetInstance().StartTutorial(13);
             TutorialManager.GetInstance().HighlightGameObject();
 		}
 
-		if (currentStage == 2 && stage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 2 && subStage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             ButtonMinimize.SetActive(true);
             HardCodeLab.TutorialMaster.tutorial.Stop();
             TutorialManager.GetInstance().StartTutorial(10);
 		}
 
-		if (currentStage == 3 && stage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 3 && subStage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             HardCodeLab.TutorialMaster.tutorial.Stop();
             TutorialManager.GetInstance().StartTutorial(3);
             TutorialManager.GetInstance().HighlightGameObject();
 		}
-		if (currentStage == 3 && stage == 5 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 3 && subStage == 5 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             HardCodeLab.TutorialMaster.tutorial.Stop();
             // One SHEFFA_DROP item is granted before tutorial 7 starts.
@@ -288,41 +288,41 @@ public class StageManager : MonoBehaviour {
             TutorialManager.GetInstance().StartTutorial(7);
 		}
 
-		if (currentStage == 5 && stage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 5 && subStage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             HardCodeLab.TutorialMaster.tutorial.Stop();
             TutorialManager.GetInstance().StartTutorial(11);
             TutorialManager.GetInstance().HighlightGameObject();
 		}
 
-		if (currentStage == 7 && stage == 8 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 7 && subStage == 8 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             HardCodeLab.TutorialMaster.tutorial.Stop();
             TutorialManager.GetInstance().StartTutorial(15);
             TutorialManager.GetInstance().HighlightGameObject();
 		}
 
-		if (currentStage == 7 && stage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 7 && subStage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             HardCodeLab.TutorialMaster.tutorial.Stop();
             TutorialManager.GetInstance().StartTutorial(12);
             TutorialManager.GetInstance().HighlightGameObject();
 		}
-		if (currentStage == 9 && stage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 9 && subStage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             HardCodeLab.TutorialMaster.tutorial.Stop();
             TutorialManager.GetInstance().StartTutorial(8);
             TutorialManager.GetInstance().HighlightGameObject();
 		}
 
-		if (currentStage == 10 && stage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 10 && subStage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             HardCodeLab.TutorialMaster.tutorial.Stop();
             TutorialManager.GetInstance().StartTutorial(14);
             TutorialManager.GetInstance().HighlightGameObject();
 		}
 
-		if (currentStage == 12 && stage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
+		if (currentStage == 12 && subStage == 1 && GameManager.GetInstance().playerData.prestige == 0 && !GameConstants.OFFLINE_MODE)
         {
             HardCodeLab.TutorialMaster.tutorial.Stop();
             TutorialManager.GetInstance().StartTutorial(9);
