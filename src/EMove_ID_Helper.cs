@@ -52,7 +52,6 @@ public abstract class EMove_ID_Helper
 		// Elite moves get the buffed visual on one effect layer, and they also trigger the screen
 		// shake at the end of this method.
 		bool isBuffed = ( GameManager.GetInstance().moveData[ pId ].skillType.Equals( ESkill_Type.ELITE ) );
-        Color color = Color.white;
 		// By default the effect is played from the first target's animation pool. pTarget must
 		// hold at least one element, and that element must carry a CreoAnimManager, or this line
 		// throws before any case runs.

@@ -120,7 +120,6 @@ public class EvolutionManager
   {
     Creo evoCreo = PartyManager.GetInstance().partyCreo[pPosition];
 
-    CreoManager _creoManager = PartyManager.GetInstance().creoPartyObjects[pPosition].GetComponent<CreoManager>();
     CreoAnimManager leaderAnimManager = PartyManager.GetInstance().creoPartyObjects[pPosition].GetComponent<CreoAnimManager>();
     Animator leadAnimController = PartyManager.GetInstance().creoPartyObjects[pPosition].GetComponent<Animator>();
     leaderAnimManager.summonAnim.Play("ReverseSummon");

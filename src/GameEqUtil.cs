@@ -157,7 +157,7 @@ public class GameEqUtil
         // Both stats are square-rooted, so doubling power raises damage by only about 41%.
         float myStat = (float)Math.Pow(pMainCreo.GetStat(EStatType.POWER), 0.5f);
         float oponStat = (float)Math.Pow(pOpponent.GetStat(EStatType.DEFENSE), 0.5f);
-        float statRatio = (float)(myStat / oponStat);
+        float statRatio = myStat / oponStat;
         double rarityMult = Math.Pow(1 + (int)pMainCreo.GetData().rarity, 0.5f);
         double levelMult = Math.Pow(pMainCreo.level, 4f);
         
@@ -170,7 +170,7 @@ public class GameEqUtil
     }
     internal static bool IsTapCritical() {
         float critChanceValue = 1f;
-        float tapCritChance = 1f + (float)TapManager.GetInstance().GetCriticalChanceModifier() / 100;
+        float tapCritChance = 1f + TapManager.GetInstance().GetCriticalChanceModifier() / 100;
         Creo creo = PartyManager.GetInstance().partyCreo[0];
         // With no lead creo, a tap never crits.
         if (creo == null) return false;
@@ -186,7 +186,7 @@ public class GameEqUtil
         // The base crit chance is 10%. FOCUS (1.35) and DEEP_FOCUS (1.7) stack when both are
         // present: 0.1 * 1.35 * 1.7 = 22.95%. The manager's modifier is read as a percent, so 20
         // adds a 1.2 factor.
-        return (float)(0.1f * critChanceValue * creo.GetItemEffect(EItem_Effects.CRIT_CHANCE) * tapCritChance) > GameManager.random.NextDouble();
+        return 0.1f * critChanceValue * creo.GetItemEffect(EItem_Effects.CRIT_CHANCE) * tapCritChance > GameManager.random.NextDouble();
     }
     internal static float TapCriticalCalc() {
         Creo creo = PartyManager.GetInstance().partyCreo[0];
@@ -210,7 +210,7 @@ public class GameEqUtil
     {
         float myStat = (float)Math.Pow(pSupportCreo.GetStat(EStatType.POWER), 0.5f);
         float oponStat = (float)Math.Pow(pDefender.GetStat(EStatType.DEFENSE), 0.5f);
-        float statRatio = (float)(myStat / oponStat);
+        float statRatio = myStat / oponStat;
         double rarityMult = Math.Pow(1 + (int)pSupportCreo.GetData().rarity, 0.5f);
         double levelMult = Math.Pow(pSupportCreo.level, 4f);
 
@@ -258,7 +258,7 @@ public class GameEqUtil
         // Evasion happens only when the draw is above 500 * creo/boss tenacity + 500. With equal
         // tenacity the threshold is 1000, which a draw from 0 to 999 never exceeds. At a ratio of
         // 0.5 the threshold is 750, so 249 of 1000 draws evade.
-        return (float)(500 * creoValue / bossValue + maxRange * 0.5f) < randomValue;
+        return 500 * creoValue / bossValue + maxRange * 0.5f < randomValue;
     }
 
     internal static float BossHP(Creo pCreo) {
@@ -341,7 +341,6 @@ public class GameEqUtil
     }
     public static ERarity BossRarity() {
         Creo creo = PartyManager.GetInstance().partyCreo[0];
-        Dictionary<ECreo_ID, CreoData> pCreoData = GameManager.GetInstance().creoData;
 
         // The draw runs from 0 to 9,999,999 and is scaled by the RARE_CREO_ENCOUNTER effect. A
         // multiplier below 1 lowers the draw and raises the odds of the rarer bands.

@@ -537,7 +537,7 @@ public class PlayFabManager
                 else if (bundle.BundledVirtualCurrencies != null && bundle.BundledVirtualCurrencies.Count > 0)
                 {
                     uint gemsToAdd = bundle.BundledVirtualCurrencies["PG"];
-                    CurrencyManager.GetInstance().AddCurrency("PG", (float)gemsToAdd);
+                    CurrencyManager.GetInstance().AddCurrency("PG", gemsToAdd);
                     return (int)gemsToAdd;
                 }
                 break;

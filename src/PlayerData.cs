@@ -37,7 +37,7 @@ public class PlayerData {
 		for(int i = 0; i < this.playerSkills.Length; i++) {
 			// This assumes the enum values are 0..n-1 in order, so the slot at index i holds skill
 			// i.
-			this.playerSkills [i] = new Skill (((EPlayer_Skills)values [i]));
+			this.playerSkills [i] = new Skill (values [i]);
 		}
 	}
 }

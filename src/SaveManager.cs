@@ -308,17 +308,16 @@ public class SaveManager {
 
         Dictionary<string, string> dataSplit = new Dictionary<string, string>();
 
-        string s = pJsonData;
         int size = 10;
         // Each of the first nine chunks has Length/10 characters and the last takes the remainder
         // too; for 1234 characters, chunks 0-8 hold 123 each and chunk 9 holds 123 + 4 = 127.
-        int step = (int)(s.Length / (size));
+        int step = pJsonData.Length / size;
 
         for (int i = 0; i < size; i++) {
             if (i < size - 1) {
-                dataSplit.Add(i.ToString(), s.Substring(i * step, step));
+                dataSplit.Add(i.ToString(), pJsonData.Substring(i * step, step));
             } else if (i == size - 1) {
-                dataSplit.Add(i.ToString(), s.Substring(i * step, step + (s.Length % 10)));
+                dataSplit.Add(i.ToString(), pJsonData.Substring(i * step, step + (pJsonData.Length % 10)));
             }
         }
 

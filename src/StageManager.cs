@@ -715,7 +715,7 @@ public class StageManager : MonoBehaviour {
             stageIndicator.GetComponent<StageIndicatorObject>().StageNumber.text = indicatorStage.ToString() ;
 
         stageIndicator.GetComponent<StageIndicatorObject>().StageThumbnail.sprite = stageImage;
-        GameObject tempStage = Instantiate(stageIndicator) as GameObject;
+        GameObject tempStage = Instantiate(stageIndicator);
 
         adjustStageIndicatorPosition(tempStage);
       
