@@ -317,7 +317,7 @@ public class SaveManager {
             if (i < size - 1) {
                 dataSplit.Add(i.ToString(), pJsonData.Substring(i * step, step));
             } else if (i == size - 1) {
-                dataSplit.Add(i.ToString(), pJsonData.Substring(i * step, step + (pJsonData.Length % 10)));
+                dataSplit.Add(i.ToString(), pJsonData.Substring(i * step, step + (pJsonData.Length % size)));
             }
         }
 

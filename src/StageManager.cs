@@ -485,7 +485,7 @@ public class StageManager : MonoBehaviour {
         // Every STAGE_SWITCH_COUNT (5) stages share one location, cycling through the normal
         // locations. With 4 normal locations, stage 23 gives 23/5 = 4, and 4 % 4 = 0, so it maps
         // back to the first location.
-        return (ELocation)(pStage / 5 % ELocation_Helper.GetNormalStageCount());
+        return (ELocation)(pStage / STAGE_SWITCH_COUNT % ELocation_Helper.GetNormalStageCount());
     }
 
     public ELocation_Type GetStageLocationType(ELocation pLocation) {
