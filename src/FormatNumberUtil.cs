@@ -12,7 +12,7 @@ public static class FormatNumberUtil {
             currencyNumber = (float) Math.Round(currencyNumber, 2);
             return currencyNumber + "";
         }
-        string prefix = obtainPrefix (powerOfTen);
+        string suffix = obtainSuffix (powerOfTen);
         float result;
 
         string toShow;
@@ -21,21 +21,21 @@ public static class FormatNumberUtil {
         switch (powerOfTen%3) {
         case 1:
             result = currencyNumber/(float)Math.Pow (10, powerOfTen - 1);
-            toShow = result.ToString ("00.0") + prefix ;
+            toShow = result.ToString ("00.0") + suffix ;
             break;
         case 2:
             result = currencyNumber/(float)Math.Pow (10, powerOfTen - 2);
-            toShow = result.ToString ("000") + prefix;
+            toShow = result.ToString ("000") + suffix;
             break;
         default:
             result = currencyNumber/(float)Math.Pow (10, powerOfTen);
-            toShow = result.ToString ("0.00") + prefix;
+            toShow = result.ToString ("0.00") + suffix;
             break;
         }
         return toShow;
     }
 
-    private static string obtainPrefix (float powerOfTen) {
+    private static string obtainSuffix (float powerOfTen) {
         if (powerOfTen >= 3 & powerOfTen < 6) {
             return " K";
         }

@@ -715,14 +715,14 @@ public class GameEqUtil
         SkillData data = GameManager.GetInstance().playerData.GetSkillData(EPlayer_Skills.FORTUNE);
         if (value > 0)
         {
-            EBoons[] gearBag = EBoons_Helper.GetValues();
+            EBoons[] boons = EBoons_Helper.GetValues();
             // The chance is amount * level percent out of 100, so 0.05 at level 2 gives 10%.
             if (GameManager.random.Next(100) < data.amount * 100 * value)
             { 
-                int index = GameManager.random.Next(gearBag.Length);
+                int index = GameManager.random.Next(boons.Length);
                 
                 // A draw of index 11 is replaced by index 0.
-                return gearBag [index == 11 ? 0 : index];
+                return boons [index == 11 ? 0 : index];
             }
         }
         
@@ -762,16 +762,16 @@ public class GameEqUtil
     }
     internal static float SkillRecover(Creo pBoss)
     {
-        int condAm = 0;
+        int conditionCount = 0;
         for (int i = 0; i < pBoss.conditions.Length; i++)
             if (!pBoss.conditions[i].Equals(EConditions.NONE))
-                condAm++;
+                conditionCount++;
         
         int skillLevel = GameManager.GetInstance().playerData.GetSkillLevel(EPlayer_Skills.RECOVER);
         SkillData data = GameManager.GetInstance().playerData.GetSkillData(EPlayer_Skills.RECOVER);
         // Each active boss condition adds skillLevel * amount. Level 2 with amount 0.1 and 3
         // conditions gives 1.6, and with no conditions it stays at 1.
-        if (skillLevel > 0) return 1f + skillLevel * data.amount * condAm;
+        if (skillLevel > 0) return 1f + skillLevel * data.amount * conditionCount;
         
         return 1f;
     }

@@ -321,12 +321,12 @@ public class IAPManager : IStoreListener
   /// <summary>
   /// Game sound pauses while the offerwall is shown.
   /// </summary>
-  public void onContentShow(TJPlacement arg0)
+  public void onContentShow(TJPlacement placement)
   {
     SoundManager.GetInstance().Pause();
   }
 
-  public void onContentDismiss(TJPlacement arg0)
+  public void onContentDismiss(TJPlacement placement)
   {
     SoundManager.GetInstance().Unpause();
     Tapjoy.GetCurrencyBalance();
