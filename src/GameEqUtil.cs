@@ -764,7 +764,7 @@ public class GameEqUtil
     {
         int conditionCount = 0;
         for (int i = 0; i < pBoss.conditions.Length; i++)
-            if (!pBoss.conditions[i].Equals(EConditions.NONE))
+            if (!pBoss.conditions[i].id.Equals(EConditions.NONE))
                 conditionCount++;
         
         int skillLevel = GameManager.GetInstance().playerData.GetSkillLevel(EPlayer_Skills.RECOVER);

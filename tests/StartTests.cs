@@ -54,6 +54,12 @@ public class StartTests {
 		Assert.Equal(SkillManager.SkillStatus.UNLOCKED, bullseye.skillStatus);
 		Assert.True(TapManager.GetInstance().GetCriticalChanceModifier() > 0);
 		Assert.True(SkillManager.GetInstance().PurchaseSkill(EPlayer_Skills.FORTUNE));
+		// Recover adds level * amount to a catch for each condition that the boss has.
+		player.playerSkills[(int)EPlayer_Skills.RECOVER].level = 2;
+		Creo boss = GameTestHelper.Boss;
+		Assert.Equal(1f, GameEqUtil.SkillRecover(boss));
+		boss.AddCondition(EConditions.BURNED, BossManager.GetInstance().creoBoss.GetComponent<CreoAnimManager>().condAnim);
+		Assert.Equal(1f + 2 * 0.05f, GameEqUtil.SkillRecover(boss), 3);
 		// At its max level a skill is not sold again.
 		player.playerSkills[(int)EPlayer_Skills.TRAVELER].level = 5;
 		CurrencyManager.GetInstance().AddCurrency("SC", 1000);
